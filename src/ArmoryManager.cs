@@ -66,10 +66,10 @@ public class ArmoryManager : MonoBehaviour {
             {
                 switch(weapon.Weapon_Type)
                 {
-                    case WeaponType.OneHand:
+                    case WeaponType.One_Handed:
                         OnOneHand();
                         break;
-                    case WeaponType.TwoHand:
+                    case WeaponType.Two_Handed:
                         OnTwoHand();
                         break;
                 }

@@ -82,7 +82,7 @@ public class BotConfigurator : MonoBehaviour
 		if (TwoHand < 0)
 		{
 			if (OneHand >= 0)
-			bot.ClosedOnHuman.TryCarryObject(CarringType.RIGHT_HAND, RPGObjectsAsset.Instance.GetWeapon(OneHand, WeaponType.ONE_HAND));
+			bot.ClosedOnHuman.TryCarryObject(CarringType.RIGHT_HAND, RPGObjectsAsset.Instance.GetWeapon(OneHand, WeaponType.One_Handed));
 
 			if (Shield >= 0)
 			{
@@ -90,18 +90,18 @@ public class BotConfigurator : MonoBehaviour
 				if (Fraction == 2)
 				{
 					// Same half-shift for fraction 2 as for armor, applied to the shield list.
-					if (Shield < RPGObjectsAsset.Instance.GetWeaponsCount(WeaponType.SHIELD) / 2)
+					if (Shield < RPGObjectsAsset.Instance.GetWeaponsCount(WeaponType.Shield) / 2)
 					{
-						index += RPGObjectsAsset.Instance.GetWeaponsCount(WeaponType.SHIELD) / 2;
+						index += RPGObjectsAsset.Instance.GetWeaponsCount(WeaponType.Shield) / 2;
 					}
 				}
-				bot.ClosedOnHuman.TryCarryObject(CarringType.LEFT_HAND, RPGObjectsAsset.Instance.GetWeapon(index, WeaponType.SHIELD));
+				bot.ClosedOnHuman.TryCarryObject(CarringType.LEFT_HAND, RPGObjectsAsset.Instance.GetWeapon(index, WeaponType.Shield));
 			}
 		}
 		else
 		{
 			int index = TwoHand;
-			bot.ClosedOnHuman.TryCarryObject(CarringType.TWO_HANDS, RPGObjectsAsset.Instance.GetWeapon(index, WeaponType.TWO_HAND));
+			bot.ClosedOnHuman.TryCarryObject(CarringType.TWO_HANDS, RPGObjectsAsset.Instance.GetWeapon(index, WeaponType.Two_Handed));
 		}
 
 

@@ -1,4 +1,5 @@
 using TPC_Controller;
+using DZInteractiveObject = TPC_Controller.DZInteractiveObject;
 using UnityEngine;
 
 /// <summary>

@@ -154,6 +154,7 @@ public class ItemCardBase : MonoBehaviour
             {
                 _buyButton.gameObject.SetActive(false);
                 _inAppButton.gameObject.SetActive(true);
+                _rewardButton.SetActive(true);
             }
         }
     }
@@ -227,7 +228,7 @@ public class ItemCardBase : MonoBehaviour
     {
         StaticCharacterCustomizator.ClothObject(_itemForEquip);
 
-        if (StaticCharacterCustomizator.HasObjectIn(CarringType.Weapon) == null && StaticCharacterCustomizator.HasObjectIn(CarringType.BackHolder) == null)
+        if (StaticCharacterCustomizator.HasObjectIn(CarringType.RIGHT_HAND) == null && StaticCharacterCustomizator.HasObjectIn(CarringType.TWO_HANDS) == null)
         {
             foreach (RPGGameObject item in GameData.GetGameData().GetPurchasedItems())
             {
@@ -290,7 +291,7 @@ public class ItemCardBase : MonoBehaviour
 
         StaticCharacterCustomizator.ClothObject(_itemForEquip);
 
-        if (StaticCharacterCustomizator.HasObjectIn(CarringType.Weapon) == null && StaticCharacterCustomizator.HasObjectIn(CarringType.BackHolder) == null)
+        if (StaticCharacterCustomizator.HasObjectIn(CarringType.RIGHT_HAND) == null && StaticCharacterCustomizator.HasObjectIn(CarringType.TWO_HANDS) == null)
         {
             foreach (RPGGameObject item in GameData.GetGameData().GetPurchasedItems())
             {

@@ -33,7 +33,7 @@ namespace BattleGenerator
 
         void Start()
         {
-
+            ShowResult(StaticBattleGenerator.LastResult);
         }
 
         void Update()

@@ -1,0 +1,210 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+// The consent and main menu scenes and the menu screens, with the fields their scripts read.
+public static class MenuScenes
+{
+    public static void Consent()
+    {
+        GameObject root = new GameObject("Consent");
+        root.SetActive(false);
+        root.AddComponent<QualityAutoSetter>();
+        SceneSwitcher switcher = root.AddComponent<SceneSwitcher>();
+        // Disabled in the scene: GdprDialog enables it once its handlers are attached.
+        root.AddComponent<GeoCountry>().enabled = false;
+        GdprDialog gdpr = root.AddComponent<GdprDialog>();
+        gdpr.Switcher = switcher;
+        gdpr.Dialog = Child(root.transform, "GdprDialog");
+        ButtonAt(gdpr.Dialog.transform, "Accept").onClick.AddPersistentListener(gdpr, "Accept");
+        ButtonAt(gdpr.Dialog.transform, "PrivacyPolicy").onClick.AddPersistentListener(gdpr, "OpenPrivacyPolicy");
+        gdpr.Dialog.SetActive(false);
+        root.SetActive(true);
+    }
+
+    /// <summary>
+    /// Children of MainMenuManager's object: 0 the spawn point, 1-4 the main, fight pit, armory
+    /// and preferences panels.
+    /// </summary>
+    public static void MainMenu()
+    {
+        GameObject root = new GameObject("MainMenu");
+        root.SetActive(false);
+        Transform spawn = Child(root.transform, "PlayerSpawnPoint").transform;
+        spawn.position = new Vector3(0, 0, 3);
+        GameObject main = Child(root.transform, "MainPanel");
+        GameObject fightPit = Child(root.transform, "FightPitPanel");
+        GameObject armory = Child(root.transform, "ArmoryPanel");
+        GameObject preferences = Child(root.transform, "PreferencesPanel");
+        MainMenuManager manager = root.AddComponent<MainMenuManager>();
+        Host.Set(manager, "_playerSpawnPoint", spawn);
+        Host.Set(manager, "_mainMenu", main);
+        Host.Set(manager, "_fightPit", fightPit);
+        Host.Set(manager, "_armory", armory);
+        Host.Set(manager, "_preferences", preferences);
+
+        TopBar(main.transform);
+        ButtonAt(main.transform, "FightPit").onClick.AddPersistentListener(manager, "OnFightPit");
+        ButtonAt(main.transform, "Armory").onClick.AddPersistentListener(manager, "OnArmory");
+        ButtonAt(main.transform, "Preferences").onClick.AddPersistentListener(manager, "OnPreferences");
+        foreach (GameObject panel in new[] { fightPit, armory, preferences })
+        {
+            panel.SetActive(false);
+            Button back = ButtonAt(panel.transform, "Back");
+            back.onClick.AddPersistentListener(manager, "OnMainMenu");
+            back.gameObject.AddComponent<KeyboardBackButton>();
+        }
+        ArmoryScreens.Armory(armory.transform);
+        // The settings window is loaded while the preferences panel is open.
+        Host.Set(Child(preferences.transform, "SettingsPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", SettingsWindow());
+        root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The gold and glory labels (children 0 and 1).
+    /// </summary>
+    public static GameObject TopBar(Transform parent)
+    {
+        GameObject bar = Child(parent, "TopBar");
+        Child(bar.transform, "Gold").AddComponent<Text>().gameObject.AddComponent<CurrentGoldShower>();
+        Child(bar.transform, "Glory").AddComponent<Text>().gameObject.AddComponent<CurrentGloryShower>();
+        return bar;
+    }
+
+    /// <summary>
+    /// The window menu: the default window opens the armory window, which opens the shop window.
+    /// Children: 0 the title, 1 the window container, 2 Back, 3 the settings button.
+    /// </summary>
+    public static GladiatorMainMenu.MainMenuManager WindowMenu()
+    {
+        RectTransform shop = Window("ShopWindow", null);
+        RectTransform armory = Window("ArmoryWindow", shop);
+        RectTransform main = Window("MainWindow", armory);
+        GameObject root = new GameObject("WindowMenu");
+        root.SetActive(false);
+        root.AddComponent<Canvas>();
+        Text title = Child(root.transform, "Title").AddComponent<Text>();
+        RectTransform container = Child(root.transform, "Container").AddComponent<RectTransform>();
+        Button back = ButtonAt(root.transform, "Back");
+        back.gameObject.AddComponent<KeyboardBackButton>();
+        GameObject setting = ButtonAt(root.transform, "Settings").gameObject;
+        GladiatorMainMenu.MainMenuManager manager = root.AddComponent<GladiatorMainMenu.MainMenuManager>();
+        Host.Set(manager, "_defaultWindow", main);
+        Host.Set(manager, "_containerForWindow", container);
+        Host.Set(manager, "_backButton", back.gameObject);
+        Host.Set(manager, "_settingButton", setting);
+        Host.Set(manager, "_titleText", title);
+        root.SetActive(true);
+        return manager;
+    }
+
+    // A window prefab; with next set it holds a button that opens next.
+    private static RectTransform Window(string name, RectTransform next)
+    {
+        GameObject window = Host.Prefab(name);
+        window.AddComponent<RectTransform>();
+        if (next != null)
+        {
+            GameObject open = ButtonAt(window.transform, "Open" + next.name).gameObject;
+            Host.Set(open.AddComponent<GladiatorMainMenu.ShowMenuWindowBtn>(), "_windowPrefub", next);
+        }
+        return (RectTransform)window.transform;
+    }
+
+    /// <summary>
+    /// The settings window prefab. Children: 0 sensitivity, 1 camera angle, 2 music, 3 effects,
+    /// 4 quality, 5 withdraw consent, 6 rate the app (Android only).
+    /// </summary>
+    public static RectTransform SettingsWindow()
+    {
+        GameObject window = Host.Prefab("SettingsWindow");
+        window.AddComponent<RectTransform>();
+        window.AddComponent<QualityAutoSetter>();
+        AudioMixerGroup music = new AudioMixerGroup();
+        AudioMixerGroup effects = new AudioMixerGroup();
+        AudioSetterOnStart audio = window.AddComponent<AudioSetterOnStart>();
+        Host.Set(audio, "_musicMixer", music);
+        Host.Set(audio, "_effectMixer", effects);
+        GladiatorMenuSetting setting = window.AddComponent<GladiatorMenuSetting>();
+        setting.MusicMixer = music;
+        setting.EffectMixer = effects;
+        setting.SensitivitySlider = Child(window.transform, "Sensitivity").AddComponent<Slider>();
+        setting.CameraAngleSlider = Child(window.transform, "CameraAngle").AddComponent<Slider>();
+        setting.MusicToggle = Child(window.transform, "MusicOff").AddComponent<Toggle>();
+        setting.EffectsToggle = Child(window.transform, "EffectsOff").AddComponent<Toggle>();
+
+        Dropdown quality = Child(window.transform, "Quality").AddComponent<Dropdown>();
+        quality.onValueChanged.AddPersistentListener(quality.gameObject.AddComponent<QualityDropdown>(), "ChangeValue");
+
+        GdprWithdraw withdraw = window.AddComponent<GdprWithdraw>();
+        Button withdrawButton = ButtonAt(window.transform, "WithdrawConsent");
+        withdrawButton.onClick.AddPersistentListener(withdraw, "Withdraw");
+        withdraw.HideIfNotGdpr = new[] { withdrawButton.gameObject };
+
+        GameObject rate = Child(window.transform, "RateApp");
+        rate.AddComponent<Image>();
+        Host.Set(rate.AddComponent<BtnFofInstantiatePrefub>(), "_prefub", RateDialog());
+        rate.AddComponent<VisibleByPlatform>().platforms = new[] { RuntimePlatform.Android };
+        return (RectTransform)window.transform;
+    }
+
+    // The rate dialog prefab: RateAppDialog on its panel closes the whole dialog; Escape closes it.
+    private static Transform RateDialog()
+    {
+        GameObject dialog = Host.Prefab("RateAppDialog");
+        GameObject panel = Child(dialog.transform, "Panel");
+        Button close = ButtonAt(panel.transform, "Close");
+        close.onClick.AddPersistentListener(panel.AddComponent<RateAppDialog>(), "Close");
+        close.gameObject.AddComponent<KeyboardBackButton>();
+        return dialog.transform;
+    }
+
+    /// <summary>
+    /// The tutorial's finger hints over the attack button (child 0) and the joystick (child 1);
+    /// children 2 and 3 are the click and swipe fingers.
+    /// </summary>
+    public static GameObject Hints()
+    {
+        GameObject canvas = new GameObject("Hints");
+        canvas.SetActive(false);
+        canvas.AddComponent<Canvas>();
+        Button attack = ButtonAt(canvas.transform, "AttackButton");
+        attack.transform.position = new Vector3(600, 100, 0);
+        RectTransform joystick = Child(canvas.transform, "Joystick").AddComponent<RectTransform>();
+        joystick.position = new Vector3(150, 150, 0);
+        joystick.sizeDelta = new Vector2(200, 200);
+
+        GameObject clickFinger = Child(canvas.transform, "ClickFinger");
+        clickFinger.AddComponent<RectTransform>();
+        ButtonClickHint click = clickFinger.AddComponent<ButtonClickHint>();
+        click.Target = (RectTransform)attack.transform;
+        Animator clickAnimator = clickFinger.AddComponent<Animator>();
+        clickAnimator.runtimeAnimatorController = new RuntimeAnimatorController("FingerUp", 0.3f)
+            .AddState("FingerDown", 0.3f)
+            .AddTransition("FingerUp", "FingerDown", "down", true)
+            .AddTransition("FingerDown", "FingerUp", "down", false);
+        Host.Set(click, "_animator", clickAnimator);
+
+        GameObject swipeFinger = Child(canvas.transform, "SwipeFinger");
+        swipeFinger.AddComponent<RectTransform>();
+        swipeFinger.AddComponent<JoystickSwipeHint>().Target = joystick;
+        Child(swipeFinger.transform, "Hand").AddComponent<Animator>().runtimeAnimatorController =
+            new RuntimeAnimatorController("Swipe", 0.5f).AddTransition(null, "Swipe", "reset");
+        canvas.SetActive(true);
+        return canvas;
+    }
+
+    private static GameObject Child(Transform parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent, false);
+        return child;
+    }
+
+    private static Button ButtonAt(Transform parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<Image>();
+        return go.AddComponent<Button>();
+    }
+}

@@ -1,0 +1,7 @@
+public enum AdButtonState
+{
+    NoInternet,
+    TimerActive,
+    AdNotFound,
+    FullActive
+}

@@ -1,0 +1,6 @@
+public enum ItemCardPanelManagerStates
+{
+    All,
+    Store,
+    Equip
+}

@@ -1,0 +1,18 @@
+using TPC_Controller.DZInteractiveObject;
+
+namespace TPC_Controller
+{
+	/// <summary>
+	/// The human the player controls.
+	/// </summary>
+	public static class TPCStaticActionListner
+	{
+		private static HumanObject _tpcHuman;
+
+		public static HumanObject TPCHuman
+		{
+			get { return _tpcHuman; }
+			set { _tpcHuman = value; }
+		}
+	}
+}

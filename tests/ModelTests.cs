@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Linq;
+using AdapterRPGtoTPC;
+using DZ_RPG_Engine;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ModelTests : GameTest
+{
+    private static GameData Data
+    {
+        get { return GameData.GetGameData(); }
+    }
+
+    private static List<string> Carried(HumanCharacter human)
+    {
+        return human.ClosedOnHuman.AllCarringObjects.Select(c => c.Slot + " " + c.CarredRPGGameObject.Appearance).ToList();
+    }
+
+    private static GameObject Child(Component parent, string path)
+    {
+        Transform found = parent.transform;
+        foreach (string name in path.Split('/'))
+            found = Enumerable.Range(0, found.childCount).Select(found.GetChild).First(c => c.name == name);
+        return found.gameObject;
+    }
+
+    private static CharacterParamsCard StatScreen(int gold)
+    {
+        Data.CurrentGold = gold;
+        Data.Save();
+        CharacterParamsCard card = CharacterScreens.CharacterStats();
+        Host.Frame();
+        return card;
+    }
+
+    [Fact]
+    public void BoughtItemStaysBoughtAndEquippedAfterUnload()
+    {
+        Data.CurrentGold = 1000;
+        Data.Save();
+        ArmoryScreens.Armory(null);
+        Host.Frame();
+        ItemCardBase card = Object.FindObjectOfType<ItemCardBase>();
+        Host.Click(Child(card.transform.parent, "NextButton"));
+        Host.Click(Child(card, "BuyButton"));
+
+        GameData.Unload();
+        RPGGameObject hatchet = Data.GetPurchasedItems().Single(i => i.ConvertToItemType() == ItemType.oneHand && i.Appearance == 1);
+        Assert.Same(Data.MainCharacter, hatchet.CarredBy);
+        Assert.Equal(700, Data.CurrentGold);
+    }
+
+    [Fact]
+    public void ConfirmChargesTheUpgradesAndCancelPutsTheSavedStatBack()
+    {
+        CharacterParamsCard card = StatScreen(1000);
+        Host.Click(Child(card, "Strength"));
+        Host.Click(Child(card, "Strength"));
+        Host.Click(Child(card, "Total/Confirm"));
+        GameData.Unload();
+        Assert.Equal(700, Data.CurrentGold);
+        Assert.Equal(12, Data.MainCharacter.MaxSterngth);
+
+        Host.Click(Child(card, "Health"));
+        Assert.Equal(11, Data.MainCharacter.MaxHealth);
+        Host.Click(Child(card, "Total/Cancel"));
+        Assert.Equal(10, Data.MainCharacter.MaxHealth);
+        Assert.Equal("10", Child(card, "Health/Value").GetComponent<Text>().text);
+        Assert.Equal(700, card.Residue);
+    }
+
+    [Fact]
+    public void UpgradeBeyondTheResidueOpensThePopupUntilAClickOutside()
+    {
+        CharacterParamsCard card = StatScreen(50);
+        Host.Click(Child(card, "Endurance"));
+        GameObject panel = Child(Object.FindObjectOfType<CharacterParamsInAppPanel>(), "InAppPanel");
+        Assert.True(panel.activeSelf);
+        Assert.Equal("50", Child(panel.GetComponent<Transform>(), "Amount").GetComponent<Text>().text);
+        Assert.Equal(50, InAppsManager.difficitGold);
+        Assert.Equal(10, Data.MainCharacter.MaxEndurence);
+
+        Host.MouseDown(0, Vector3.zero);
+        Host.Frame();
+        Assert.True(panel.activeSelf);
+        Host.MouseDown(0, new Vector3(500, 500, 0));
+        Host.Frame();
+        Assert.False(panel.activeSelf);
+        Assert.Equal(0, InAppsManager.difficitGold);
+    }
+
+    [Fact]
+    public void PreviewingAStrongerWeaponShowsTheStrengthBarHigher()
+    {
+        MainCharacteraramsDelta bars = CharacterScreens.StatBars();
+        StaticCharacterCustomizator.ClothObject(RPGObjectsAsset.Instance.GetWeapon(3, WeaponType.Two_Handed));
+        Host.Frame();
+
+        ShowerCharParamDelta strength = bars.GetComponentsInChildren<ShowerCharParamDelta>()[0];
+        Assert.Equal("82/122", strength.ValueText.text);
+        Assert.Equal(new Color(0, 1, 0, 1), strength.ValueText.color);
+        Assert.Equal(new Color(0, 0.5f, 0, 1), Child(strength, "Current").GetComponent<Image>().color);
+        Assert.Equal(new Color(1, 0, 0, 1), bars.GetComponentsInChildren<ShowerCharParamDelta>()[1].ValueText.color);
+    }
+
+    [Fact]
+    public void BotConfiguratorSpawnsABotWithItsArmourWeaponsAndAIMask()
+    {
+        BotConfigurator bot = CharacterScreens.Bot(new Vector3(5, 0, 0));
+        bot.Fraction = 2;
+        bot.Armor = 1;
+        bot.OneHand = 2;
+        bot.Shield = 0;
+        bot.CanBlock = true;
+        bot.CanKick = true;
+        Transform body = bot.Spawn();
+        HumanCharacter human = RPGGOTransformsManager.GetRPGGO(body) as HumanCharacter;
+        Assert.Equal(new[] { "CLOTHES 5", "RIGHT_HAND 2", "LEFT_HAND 2" }, Carried(human));
+        Assert.Equal(9, human.AILevelMask);
+        Assert.Equal(new Vector3(5, 0, 0), body.position);
+
+        bot.TwoHand = 3;
+        human = RPGGOTransformsManager.GetRPGGO(bot.Spawn()) as HumanCharacter;
+        Assert.Equal(new[] { "CLOTHES 5", "TWO_HANDS 3" }, Carried(human));
+    }
+
+    [Fact]
+    public void SlotsTakeTheirKindAndTwoHandsExcludeTheOthers()
+    {
+        HumanCharacter human = new HumanCharacter(Vector3.zero, Quaternion.identity, 10, 80);
+        Weapon sword = RPGObjectsAsset.Instance.GetWeapon(1, WeaponType.One_Handed);
+        Weapon shield = RPGObjectsAsset.Instance.GetWeapon(0, WeaponType.Shield);
+        Weapon spear = RPGObjectsAsset.Instance.GetWeapon(2, WeaponType.Two_Handed);
+        Assert.False(human.ClosedOnHuman.TryCarryObject(CarringType.RIGHT_HAND, shield));
+        Assert.False(human.ClosedOnHuman.TryCarryObject(CarringType.CLOTHES, sword));
+        Assert.True(human.ClosedOnHuman.TryCarryObject(CarringType.RIGHT_HAND, sword));
+        Assert.True(human.ClosedOnHuman.TryCarryObject(CarringType.LEFT_HAND, shield));
+        Assert.Same(human, shield.CarredBy);
+
+        Assert.True(human.ClosedOnHuman.TryCarryObject(CarringType.TWO_HANDS, spear));
+        Assert.Equal(new[] { "TWO_HANDS 2" }, Carried(human));
+        Assert.Null(sword.CarredBy);
+        Assert.Null(shield.CarredBy);
+
+        human.ClosedOnHuman.TryCarryObject(CarringType.LEFT_HAND, shield);
+        Assert.Equal(new[] { "LEFT_HAND 0" }, Carried(human));
+        Assert.Null(spear.CarredBy);
+    }
+
+    [Fact]
+    public void SaveAndReloadKeepGoldProgressStatsAndCarriedItems()
+    {
+        Assert.Equal(new[] { "RIGHT_HAND 0", "CLOTHES 0" }, Carried(Data.MainCharacter));
+        Cloth armour = RPGObjectsAsset.Instance.GetCloth(3);
+        Data.AddPurchasedItem(armour);
+        StaticCharacterCustomizator.ClothObject(armour);
+        Data.CurrentGold = 750;
+        Data.CurrentProgress = 4;
+        Data.MainCharacter.MaxSterngth = 13;
+        StaticCharacterCustomizator.Save();
+        Data.CurrentGold = 1;
+        StaticCharacterCustomizator.Unload();
+
+        Assert.Equal(750, Data.CurrentGold);
+        Assert.Equal(4, Data.CurrentProgress);
+        Assert.Equal(13, Data.MainCharacter.MaxSterngth);
+        Assert.Equal(new[] { "RIGHT_HAND 0", "CLOTHES 3" }, Carried(Data.MainCharacter));
+        RPGGameObject worn = StaticCharacterCustomizator.HasObjectIn(CarringType.CLOTHES);
+        Assert.Contains(worn, Data.GetPurchasedItems());
+        Assert.Same(Data.MainCharacter, worn.CarredBy);
+    }
+}
