@@ -38,10 +38,10 @@ public class JoystickSwipeHint : MonoBehaviour
 			_animator.gameObject.transform.localRotation = Quaternion.Euler(0, 0, 180);
 			_animator.SetTrigger("reset");
 			// Runs for about half a second: i goes from 0 to -1 at twice the unscaled time, and x
-			// grows to half the width.
+			// goes left to half the width.
 			for (float i = 0; i > -1; i -= Time.unscaledDeltaTime * 2)
 			{
-				float x = - i * Target.rect.width * _canvas.scaleFactor * 0.5f;
+				float x = i * Target.rect.width * _canvas.scaleFactor * 0.5f;
 				_rectTransform.position = Target.position + new Vector3(x, 0);
 
 				yield return new WaitForEndOfFrame();

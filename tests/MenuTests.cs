@@ -263,11 +263,11 @@ public class MenuTests : GameTest, IDisposable
         Transform joystick = Child(hints, 1).transform, swipe = Child(hints, 3).transform;
         Host.Run(0.6f);
         Assert.Equal(Color.white * new Color(0.7843137f, 0.7843137f, 0.7843137f, 1), attack.color);
-        float offset = swipe.position.x - joystick.position.x;
+        float offset = joystick.position.x - swipe.position.x;
         Assert.InRange(offset, 1, 100);
         Assert.Equal(joystick.position.y, swipe.position.y);
         Host.Run(0.4f);
-        Assert.InRange(swipe.position.x - joystick.position.x, offset, 100);
+        Assert.InRange(joystick.position.x - swipe.position.x, offset, 100);
         Host.Run(0.2f);
         Assert.Equal(Color.white, attack.color);
         Host.Run(0.4f);

@@ -43,7 +43,6 @@ public class ModelTests : GameTest
         ArmoryScreens.Armory(null);
         Host.Frame();
         ItemCardBase card = Object.FindObjectOfType<ItemCardBase>();
-        Host.Click(Child(card.transform.parent, "NextButton"));
         Host.Click(Child(card, "BuyButton"));
 
         GameData.Unload();
@@ -78,7 +77,7 @@ public class ModelTests : GameTest
         Host.Click(Child(card, "Endurance"));
         GameObject panel = Child(Object.FindObjectOfType<CharacterParamsInAppPanel>(), "InAppPanel");
         Assert.True(panel.activeSelf);
-        Assert.Equal("50", Child(panel.GetComponent<Transform>(), "Amount").GetComponent<Text>().text);
+        Assert.Equal("50", Child(panel.transform, "Amount").GetComponent<Text>().text);
         Assert.Equal(50, InAppsManager.difficitGold);
         Assert.Equal(10, Data.MainCharacter.MaxEndurence);
 

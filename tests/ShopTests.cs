@@ -35,6 +35,7 @@ public class ShopTests : GameTest
         Assert.Equal(Pack1000, ArmoryTests.Find<IAPButton>(error, "RepeatButton").productId);
         Assert.False(ArmoryTests.Find(error, "OkButton").activeSelf);
 
+        Host.Frame();
         Host.Click(ArmoryTests.Find(error, "RepeatButton"));
         Assert.True(IAPButton.IAPButtonStoreManager.CompletePurchase(Pack1000));
         Host.Frame();

@@ -2,6 +2,9 @@
 // Resources/StoreCatalogue.json (ids and the store's price texts).
 using System;
 
+// Filled from the JSON by Resources.Load.
+#pragma warning disable 0649
+
 namespace UnityEngine.Purchasing
 {
     public class ProductCatalog : ScriptableObject
