@@ -54,6 +54,14 @@ public static class MenuScenes
             back.onClick.AddPersistentListener(manager, "OnMainMenu");
             back.gameObject.AddComponent<KeyboardBackButton>();
         }
+        // The fight pit: the story's next stage and the death match at each difficulty.
+        ButtonAt(fightPit.transform, "Play").onClick.AddListener(BattleGenerator.TournamentAdapterStatic.StartCurrentBattle);
+        DeathMatchSettings deathMatch = fightPit.AddComponent<DeathMatchSettings>();
+        for (int difficulty = 1; difficulty <= 3; difficulty++)
+        {
+            int chosen = difficulty;
+            ButtonAt(fightPit.transform, "DeathMatch" + chosen).onClick.AddListener(() => deathMatch.StartDeathMatch(chosen));
+        }
         ArmoryScreens.Armory(armory.transform);
         // The settings window is loaded while the preferences panel is open.
         Host.Set(Child(preferences.transform, "SettingsPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", SettingsWindow());

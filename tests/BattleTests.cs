@@ -16,17 +16,20 @@ using Xunit;
 public class BattleTests : GameTest, System.IDisposable
 {
     private int _loaded = -1;
+    private readonly UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, LoadSceneMode> _onLoaded;
 
     public BattleTests()
     {
         StaticBattleGenerator.CurrentBattleParams = null;
         AdsManager.Reset();
         Scenes.Hook();
-        SceneManager.sceneLoaded += (scene, mode) => _loaded = scene.buildIndex;
+        _onLoaded = (scene, mode) => _loaded = scene.buildIndex;
+        SceneManager.sceneLoaded += _onLoaded;
     }
 
     public void Dispose()
     {
+        SceneManager.sceneLoaded -= _onLoaded;
         Assert.Empty(Host.Errors);
     }
 
