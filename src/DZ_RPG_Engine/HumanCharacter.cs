@@ -13,7 +13,6 @@ namespace DZ_RPG_Engine
         private float _maxEndurence = 10;
         private float _currentHealth;
         private float _currentEndurence;
-        private float _weight;
         private int _fractionMask;
         private int _aiLevelMask;
         private bool _controlledByPlayer;
@@ -26,7 +25,6 @@ namespace DZ_RPG_Engine
             _maxHealth = maxHealth;
             _currentHealth = maxHealth;
             _currentEndurence = _maxEndurence;
-            _weight = weight;
             _closedOnHuman = new CarringSlots(this);
         }
 
@@ -58,14 +56,6 @@ namespace DZ_RPG_Engine
         {
             get { return _currentEndurence; }
             set { _currentEndurence = value; }
-        }
-
-        /// <summary>
-        /// Body mass in kilograms.
-        /// </summary>
-        public float Weight
-        {
-            get { return _weight; }
         }
 
         /// <summary>
