@@ -69,7 +69,8 @@ public static class BattleScenes
 
     public static void TutorialArena()
     {
-        new GameObject("Tutorial").AddComponent<TutorialInitializer>();
+        GameObject tutorial = new GameObject("Tutorial");
+        tutorial.AddComponent<TutorialInitializer>();
         GameObject spawn = new GameObject("PlayerSpawn");
         spawn.transform.position = new Vector3(0, 0, -5);
         spawn.AddComponent<PlayerSpawnPoint>();
@@ -79,16 +80,28 @@ public static class BattleScenes
         config.Fraction = 2;
         config.MaxHealth = 5;
         bot.AddComponent<AutoSpawner>();
-        GameEnd();
+        Transform hud = GameEnd();
+        MenuScenes.Hints(tutorial.transform, (RectTransform)hud.GetChild(1), (RectTransform)hud.GetChild(0));
     }
 
     /// <summary>
-    /// The battle's UI: the hud (child 0) hides at the end, the panels open under it.
+    /// The battle's UI: the hud (child 0: Joystick, Attack, Pause) hides at the end, the panels
+    /// open under it.
     /// </summary>
-    private static void GameEnd()
+    private static Transform GameEnd()
     {
         GameEndController end = new GameObject("GameEnd").AddComponent<GameEndController>();
         GameObject hud = Child(end.gameObject, "Hud");
+        hud.AddComponent<Canvas>();
+        // The joystick sets the Horizontal and Vertical axes (Host.SetAxis).
+        RectTransform joystick = Child(hud, "Joystick").AddComponent<RectTransform>();
+        joystick.position = new Vector3(150, 150, 0);
+        joystick.sizeDelta = new Vector2(200, 200);
+        GameObject attack = Child(hud, "Attack");
+        attack.AddComponent<Image>();
+        attack.AddComponent<Button>().onClick.AddListener(TPCStaticActionListner.Attack);
+        attack.transform.position = new Vector3(600, 100, 0);
+        Button(hud, "Pause", end, "TogglePause");
         Host.Set(end, "_vctrPanelPrefub", ResultPanel("VictoryPanel").transform);
         Host.Set(end, "_deadPanelPrefub", ResultPanel("DeadPanel").transform);
         Host.Set(end, "_pausePanelPrefub", PausePanel().transform);
@@ -97,10 +110,12 @@ public static class BattleScenes
         RateAppDialog dialog = Child(rate, "Dialog").AddComponent<RateAppDialog>();
         Button(dialog.gameObject, "Close", dialog, "Close");
         end.RateAppDialogPrefab = rate;
+        return hud.transform;
     }
 
     /// <summary>
-    /// A battle result window: its children are the win panel (0) and the lose panel (1).
+    /// A battle result window: its children are the win panel (0), the lose panel (1), Menu (2)
+    /// and Next (3).
     /// </summary>
     private static GameObject ResultPanel(string name)
     {
@@ -108,11 +123,14 @@ public static class BattleScenes
         BatleResultWindow window = panel.AddComponent<BatleResultWindow>();
         Host.Set(window, "_panelWin", Child(panel, "Win"));
         Host.Set(window, "_panelLose", Child(panel, "Lose"));
+        foreach (string button in new[] { "_btnMenu", "_btnNext" })
+            Host.Set(window, button, Child(panel, button.Substring(4)).AddComponent<Button>());
         return panel;
     }
 
     /// <summary>
-    /// The pause panel: Buttons (Back 0, Menu 1) and the hidden death match Confirm (Leave 0).
+    /// The pause panel: Buttons (Back 0, Menu 1) and the hidden death match Confirm (Leave 0,
+    /// Back 1).
     /// </summary>
     private static GameObject PausePanel()
     {
@@ -125,6 +143,8 @@ public static class BattleScenes
         Host.Set(menu, "_hideElements", new GameObject[] { buttons });
         Host.Set(menu, "_showElements", new GameObject[] { confirm });
         Child(confirm, "Leave").AddComponent<GamePauseLeaveDmConfirmBtn>();
+        GameObject stay = Child(confirm, "Back");
+        stay.AddComponent<Button>().onClick.AddPersistentListener(stay.AddComponent<GamePauseBackBtn>(), "Back");
         confirm.SetActive(false);
         return panel;
     }

@@ -24,7 +24,7 @@ public static class MenuScenes
 
     /// <summary>
     /// Children of MainMenuManager's object: 0 the spawn point, 1-4 the main, fight pit, armory
-    /// and preferences panels.
+    /// and preferences panels (Back, SettingsPoint, Tutorial).
     /// </summary>
     public static void MainMenu()
     {
@@ -65,6 +65,7 @@ public static class MenuScenes
         ArmoryScreens.Armory(armory.transform);
         // The settings window is loaded while the preferences panel is open.
         Host.Set(Child(preferences.transform, "SettingsPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", SettingsWindow());
+        ButtonAt(preferences.transform, "Tutorial").onClick.AddPersistentListener(preferences.AddComponent<TutorialRestarter>(), "RestartTutorila");
         root.SetActive(true);
     }
 
@@ -168,24 +169,18 @@ public static class MenuScenes
     }
 
     /// <summary>
-    /// The tutorial's finger hints over the attack button (child 0) and the joystick (child 1);
-    /// children 2 and 3 are the click and swipe fingers.
+    /// The tutorial's finger hints under parent: the click finger (child 0) over the attack
+    /// button and the swipe finger (child 1) over the joystick.
     /// </summary>
-    public static GameObject Hints()
+    public static GameObject Hints(Transform parent, RectTransform attack, RectTransform joystick)
     {
-        GameObject canvas = new GameObject("Hints");
-        canvas.SetActive(false);
-        canvas.AddComponent<Canvas>();
-        Button attack = ButtonAt(canvas.transform, "AttackButton");
-        attack.transform.position = new Vector3(600, 100, 0);
-        RectTransform joystick = Child(canvas.transform, "Joystick").AddComponent<RectTransform>();
-        joystick.position = new Vector3(150, 150, 0);
-        joystick.sizeDelta = new Vector2(200, 200);
+        GameObject hints = Child(parent, "Hints");
+        hints.SetActive(false);
 
-        GameObject clickFinger = Child(canvas.transform, "ClickFinger");
+        GameObject clickFinger = Child(hints.transform, "ClickFinger");
         clickFinger.AddComponent<RectTransform>();
         ButtonClickHint click = clickFinger.AddComponent<ButtonClickHint>();
-        click.Target = (RectTransform)attack.transform;
+        click.Target = attack;
         Animator clickAnimator = clickFinger.AddComponent<Animator>();
         clickAnimator.runtimeAnimatorController = new RuntimeAnimatorController("FingerUp", 0.3f)
             .AddState("FingerDown", 0.3f)
@@ -193,13 +188,13 @@ public static class MenuScenes
             .AddTransition("FingerDown", "FingerUp", "down", false);
         Host.Set(click, "_animator", clickAnimator);
 
-        GameObject swipeFinger = Child(canvas.transform, "SwipeFinger");
+        GameObject swipeFinger = Child(hints.transform, "SwipeFinger");
         swipeFinger.AddComponent<RectTransform>();
         swipeFinger.AddComponent<JoystickSwipeHint>().Target = joystick;
         Child(swipeFinger.transform, "Hand").AddComponent<Animator>().runtimeAnimatorController =
             new RuntimeAnimatorController("Swipe", 0.5f).AddTransition(null, "Swipe", "reset");
-        canvas.SetActive(true);
-        return canvas;
+        hints.SetActive(true);
+        return hints;
     }
 
     private static GameObject Child(Transform parent, string name)

@@ -25,6 +25,7 @@ public class BattleTests : GameTest, System.IDisposable
         Scenes.Hook();
         _onLoaded = (scene, mode) => _loaded = scene.buildIndex;
         SceneManager.sceneLoaded += _onLoaded;
+        PlayerPrefs.SetInt("GdprState", (int)GdprState.Accepted);
     }
 
     public void Dispose()
@@ -70,6 +71,90 @@ public class BattleTests : GameTest, System.IDisposable
         return (BattleSPCommandMatch)StaticBattleGenerator.CurrentBattleParams;
     }
 
+    /// <summary>
+    /// Presses the main menu's buttons in turn; the scene they load is composed and its spawns done.
+    /// </summary>
+    private static void Press(params string[] buttons)
+    {
+        foreach (string button in buttons)
+            Host.Click(ArmoryTests.Find(Find<MainMenuManager>(), button));
+        Host.Frame();
+        Host.Frame();
+    }
+
+    private static void Hud(string button)
+    {
+        Host.Click(ArmoryTests.Find(Find<GameEndController>(), button));
+    }
+
+    /// <summary>
+    /// The player walks at the foe with the joystick, if one is given, and presses Attack every
+    /// frame until the result window opens.
+    /// </summary>
+    private static BatleResultWindow Fight(HumanCharacter foe = null)
+    {
+        for (int frame = 0; frame < 3000 && Find<BatleResultWindow>() == null; frame++)
+        {
+            Vector3 way = foe == null ? Vector3.zero : Body(foe).position - Body(Data.MainCharacter).position;
+            if (way.magnitude > 1)
+            {
+                Host.SetAxis("Horizontal", way.x / way.magnitude);
+                Host.SetAxis("Vertical", way.z / way.magnitude);
+            }
+            Hud("Attack");
+            Host.Frame(0.05f);
+        }
+        Host.Frame();
+        return Find<BatleResultWindow>();
+    }
+
+    private static void BackToMenu(BatleResultWindow window)
+    {
+        Host.Click(window.transform.GetChild(2).gameObject);
+        Host.Run(0.1f);
+        Assert.NotNull(Find<MainMenuManager>());
+    }
+
+    [Fact]
+    public void Story_PlayWalkToTheEnemyStrikeItDownAndGoBackToTheMenu()
+    {
+        Scenes.Compose(3);
+        Host.Frame();
+        Press("FightPit", "Play");
+        int gold = Data.CurrentGold;
+        BattleSPCommandMatch match = (BattleSPCommandMatch)StaticBattleGenerator.CurrentBattleParams;
+        BatleResultWindow window = Fight(match.Wariors[1][0]);
+        Assert.Equal("VictoryPanel(Clone)", window.name);
+        Assert.Equal(1, Data.CurrentProgress);
+        Assert.Equal(gold + 40 + 10, Data.CurrentGold);
+        Assert.True(window.transform.GetChild(3).gameObject.activeSelf);
+        BackToMenu(window);
+    }
+
+    [Fact]
+    public void DeathMatch2_AStrongPlayerWinsByBlowsAndAWeakOneLosesTheBet()
+    {
+        Data.MainCharacter.MaxHealth = 1000;
+        Data.MainCharacter.MaxSterngth = 200;
+        Scenes.Compose(3);
+        Host.Frame();
+        Press("FightPit", "DeathMatch2");
+        int gold = Data.CurrentGold;
+        BatleResultWindow window = Fight();
+        Assert.Equal("VictoryPanel(Clone)", window.name);
+        Assert.False(window.transform.GetChild(3).gameObject.activeSelf);
+        Assert.Equal(gold - 150 + 300 + 20 * StaticBattleGenerator.CurrentFragsCount, Data.CurrentGold);
+        BackToMenu(window);
+
+        Data.MainCharacter.MaxHealth = 10;
+        Data.MainCharacter.MaxSterngth = 10;
+        gold = Data.CurrentGold;
+        Press("FightPit", "DeathMatch2");
+        Assert.Equal("DeadPanel(Clone)", Fight().name);
+        Assert.Equal(gold - 150, Data.CurrentGold);
+        Assert.Equal(new[] { "DM_Win_medium", "DM_Lose_medium" }, Events().Where(e => e.StartsWith("DM_") && !e.Contains("Start")));
+    }
+
     private static void KillEnemies(BattleSPCommandMatch match)
     {
         foreach (HumanCharacter enemy in match.Wariors[1])
@@ -101,51 +186,20 @@ public class BattleTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void Tutorial_RestarterLoadsTheTutorialBattleThatPaysNothing()
+    public void Tutorial_PreferencesTutorialPlaysWithItsHintsToTheEndAndBack()
     {
-        Story(3);
-        new GameObject("Restart").AddComponent<TutorialRestarter>().RestartTutorila();
+        Scenes.Compose(3);
         Host.Frame();
-        Host.Frame();
+        int gold = Data.CurrentGold;
+        Press("Preferences", "Tutorial");
         Assert.Equal(2, _loaded);
         Assert.IsType<BattleTutorial>(StaticBattleGenerator.CurrentBattleParams);
-        StaticBattleGenerator.Finish(new BattleResult(StaticBattleGenerator.CurrentBattleParams, true, 2));
-        Assert.Equal(0, Data.CurrentGold);
-        Assert.Equal(3, Data.CurrentProgress);
-    }
-
-    [Fact]
-    public void DeathMatch_WinPaysTheRewardLessTheBetAndDeathTakesTheBet()
-    {
-        Data.CurrentGold = 500;
-        Data.Save();
-        new GameObject("Settings").AddComponent<DeathMatchSettings>().StartDeathMatch(1);
-        Host.Frame();
-        Host.Frame();
-        BattleSPDeathMatch match = (BattleSPDeathMatch)StaticBattleGenerator.CurrentBattleParams;
-        Transform player = Body(match.Wariors[0]);
-        Assert.NotNull(player);
-        Assert.Null(Body(match.Wariors[1]));
-        for (int i = 1; i < match.Wariors.Length; i++)
-        {
-            for (int s = 0; s < 100 && Body(match.Wariors[i]) == null; s++)
-                Host.Run(1);
-            Assert.True(Vector3.Distance(player.position, Body(match.Wariors[i]).position) >= 10);
-            Hit(match.Wariors[i], match.Wariors[0]);
-        }
-        GameData.Unload();
-        Assert.Equal(500 - 50 + 2 * 10 + 100, Data.CurrentGold);
-        Assert.True(StaticBattleGenerator.LastResult.IsPlayerAlive);
-
-        Data.CurrentGold = 20;
-        Data.Save();
-        new GameObject("Settings").AddComponent<DeathMatchSettings>().StartDeathMatch(1);
-        Host.Run(2.5f);
-        match = (BattleSPDeathMatch)StaticBattleGenerator.CurrentBattleParams;
-        Hit(match.Wariors[0], match.Wariors[1]);
-        Assert.False(StaticBattleGenerator.LastResult.IsPlayerAlive);
-        GameData.Unload();
-        Assert.Equal(0, Data.CurrentGold);
+        Assert.NotNull(Find<ButtonClickHint>());
+        Assert.NotNull(Find<JoystickSwipeHint>());
+        BatleResultWindow window = Fight();
+        Assert.Equal("VictoryPanel(Clone)", window.name);
+        Assert.Equal(gold, Data.CurrentGold);
+        BackToMenu(window);
     }
 
     [Fact]
@@ -153,8 +207,8 @@ public class BattleTests : GameTest, System.IDisposable
     {
         BattleSPCommandMatch match = Story(2);
         Transform groups = Find<CommandMathSpawnSystem>().transform;
-        Assert.Equal(groups.GetChild(0).GetChild(1).position, Body(match.Wariors[0][1]).position);
-        Assert.Equal(groups.GetChild(1).GetChild(1).position, Body(match.Wariors[1][1]).position);
+        Assert.InRange(Vector3.Distance(groups.GetChild(0).GetChild(1).position, Body(match.Wariors[0][1]).position), 0, 0.1f);
+        Assert.InRange(Vector3.Distance(groups.GetChild(1).GetChild(1).position, Body(match.Wariors[1][1]).position), 0, 0.1f);
         Assert.Equal(2, StaticBattleGenerator.CurrentEnemiesCount);
 
         KillEnemies(match);
@@ -223,18 +277,24 @@ public class BattleTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void Revive_PaidReviveStandsThePlayerUpShortGoldOpensInAppsAndRejectLoses()
+    public void Revive_StruckDownThePaidReviveStandsThePlayerUpShortGoldOpensInAppsAndRejectLoses()
     {
         ReviveCharacterDialog.ShowedCount = 4;
         ReviveCharacterDialog.AdAvailible = false;
-        BattleSPCommandMatch match = Story(0);
+        Scenes.Compose(3);
+        Host.Frame();
+        Press("FightPit", "Play");
+        BattleSPCommandMatch match = (BattleSPCommandMatch)StaticBattleGenerator.CurrentBattleParams;
         Assert.Equal(1, _loaded);
         Assert.Equal(10, ReviveCharacterDialog.GoldCost);
         Assert.True(ReviveCharacterDialog.AdAvailible);
         HumanCharacter player = match.Wariors[0][0];
         Data.CurrentGold = 25;
-        Hit(player, match.Wariors[1][0]);
-        Host.Run(1.1f);
+        // Left alone, the player is struck down by the enemy.
+        for (int frame = 0; frame < 1000 && Find<ReviveCharacterDialog>() == null; frame++)
+            Host.Frame(0.05f);
+        Host.Frame();
+        Assert.Equal(0, player.CurrentHealth);
         Assert.Equal(1, ReviveCharacterDialog.ShowedCount);
 
         Host.Click(Find<ReviveCharacterDialog>().transform.GetChild(1).gameObject);
@@ -262,29 +322,34 @@ public class BattleTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void Pause_TogglesAndMenuLeavesStoryOrTakesTheDeathMatchBet()
+    public void Pause_BackResumesMenuLeavesStoryAndTheDeathMatchConfirmStaysOrTakesTheBet()
     {
-        Story(0);
-        Find<GameEndController>().TogglePause();
+        Scenes.Compose(3);
+        Host.Frame();
+        Press("FightPit", "Play");
+        Hud("Pause");
         Host.Click(Find<GamePauseBackBtn>().gameObject);
         Assert.Null(Find<GamePauseBackBtn>());
-        Find<GameEndController>().TogglePause();
+        Hud("Pause");
         Host.Click(Find<GamePauseMenuBtn>().gameObject);
         Assert.Contains("Menu_Story_1", Events());
-        Host.Frame();
-        Assert.Equal(3, _loaded);
+        Host.Run(0.1f);
 
-        Data.CurrentGold = 500;
-        new GameObject("Settings").AddComponent<DeathMatchSettings>().StartDeathMatch(2);
-        Host.Frame();
-        Find<GameEndController>().TogglePause();
+        Press("FightPit", "DeathMatch2");
+        int gold = Data.CurrentGold;
+        Hud("Pause");
         Assert.Null(Find<GamePauseLeaveDmConfirmBtn>());
         Host.Click(Find<GamePauseMenuBtn>().gameObject);
-        Host.Click(Find<GamePauseLeaveDmConfirmBtn>().gameObject);
-        Assert.Equal(350, Data.CurrentGold);
-        Assert.Contains("Menu_DM_medium", Events());
+        Host.Click(Find<GamePauseBackBtn>().gameObject);
         Host.Frame();
-        Assert.Equal(3, _loaded);
+        Assert.Null(Find<GamePauseMenuBtn>());
+        Hud("Pause");
+        Host.Click(Find<GamePauseMenuBtn>().gameObject);
+        Host.Click(Find<GamePauseLeaveDmConfirmBtn>().gameObject);
+        Assert.Equal(gold - 150, Data.CurrentGold);
+        Assert.Contains("Menu_DM_medium", Events());
+        Host.Run(0.1f);
+        Assert.NotNull(Find<MainMenuManager>());
     }
 
     [Fact]

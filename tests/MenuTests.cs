@@ -258,9 +258,10 @@ public class MenuTests : GameTest, IDisposable
     [Fact]
     public void Job32_Hints()
     {
-        GameObject hints = MenuScenes.Hints();
-        Image attack = Child(hints, 0).GetComponent<Image>();
-        Transform joystick = Child(hints, 1).transform, swipe = Child(hints, 3).transform;
+        BattleScenes.TutorialArena();
+        Transform hud = Child(UnityEngine.Object.FindObjectOfType<GameEndController>(), 0).transform;
+        Image attack = Child(hud, 1).GetComponent<Image>();
+        Transform joystick = Child(hud, 0).transform, swipe = UnityEngine.Object.FindObjectOfType<JoystickSwipeHint>().transform;
         Host.Run(0.6f);
         Assert.Equal(Color.white * new Color(0.7843137f, 0.7843137f, 0.7843137f, 1), attack.color);
         float offset = joystick.position.x - swipe.position.x;

@@ -7,7 +7,8 @@ namespace AdapterRPGtoTPC
 {
 	/// <summary>
 	/// Puts an RPG object's body into the scene: a root at its position holding the body. A human's
-	/// body takes hits through its HumanAdapter; the player's human is the one the controller moves.
+	/// body takes hits through its HumanAdapter and fights through its TPCFightController; the
+	/// player's human is the one the controller moves.
 	/// </summary>
 	public static class SpawnerRPGObjects
 	{
@@ -27,6 +28,7 @@ namespace AdapterRPGtoTPC
 				head.transform.SetParent(body.transform, false);
 				head.AddComponent<Rigidbody>();
 				body.AddComponent<HumanAdapter>();
+				body.AddComponent<TPCFightController>();
 				if (human.ControlledByPlayer)
 				{
 					TPCStaticActionListner.TPCHuman = body.AddComponent<HumanObject>();

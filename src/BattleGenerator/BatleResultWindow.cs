@@ -4,8 +4,8 @@ using UnityEngine.UI;
 namespace BattleGenerator
 {
     /// <summary>
-    /// Only the win/lose panels are switched by ShowResult; the text and button fields are not
-    /// touched here.
+    /// Only the win/lose panels are switched by ShowResult; the text fields are not touched here.
+    /// Menu leads to the main menu, and Next, shown after a story battle, to the next stage.
     /// </summary>
     public class BatleResultWindow : MonoBehaviour
     {
@@ -34,6 +34,9 @@ namespace BattleGenerator
         void Start()
         {
             ShowResult(StaticBattleGenerator.LastResult);
+            _btnMenu.GetComponent<Button>().onClick.AddListener(() => SceneSwitcher.SwitchScene(Scene.MainMenu));
+            _btnNext.SetActive(StaticBattleGenerator.LastResult.StartParams is BattleSPCommandMatch);
+            _btnNext.GetComponent<Button>().onClick.AddListener(TournamentAdapterStatic.StartCurrentBattle);
         }
 
         void Update()

@@ -11,6 +11,12 @@ namespace TPC_Controller
 		public static event Action<DamageParameters, InteractiveObject> OnBlock;
 		public static event Action<DamageParameters, InteractiveObject> OnDamage;
 
+		public static void Block(DamageParameters damage, InteractiveObject reciver)
+		{
+			if (OnBlock != null)
+				OnBlock(damage, reciver);
+		}
+
 		public static void Damage(DamageParameters damage, InteractiveObject reciver)
 		{
 			if (OnDamage != null)

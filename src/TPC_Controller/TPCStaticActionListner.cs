@@ -14,5 +14,14 @@ namespace TPC_Controller
 			get { return _tpcHuman; }
 			set { _tpcHuman = value; }
 		}
+
+		/// <summary>
+		/// The hud's Attack button: the player's human strikes.
+		/// </summary>
+		public static void Attack()
+		{
+			if (_tpcHuman != null)
+				_tpcHuman.GetComponent<TPCFightController>().Strike();
+		}
 	}
 }
