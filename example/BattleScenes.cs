@@ -11,6 +11,7 @@ public static class BattleScenes
 {
     public static void Arena()
     {
+        MenuScenes.AudioSetter(new GameObject("Audio"));
         GameObject revive = ReviveDialog();
         // Team n spawns at the points of group n-1.
         GameObject teams = new GameObject("TeamSpawn");
@@ -69,6 +70,7 @@ public static class BattleScenes
 
     public static void TutorialArena()
     {
+        MenuScenes.AudioSetter(new GameObject("Audio"));
         new GameObject("Tutorial").AddComponent<TutorialInitializer>();
         GameObject spawn = new GameObject("PlayerSpawn");
         spawn.transform.position = new Vector3(0, 0, -5);
@@ -96,6 +98,8 @@ public static class BattleScenes
         GameObject rate = Host.Prefab("RateApp");
         RateAppDialog dialog = Child(rate, "Dialog").AddComponent<RateAppDialog>();
         Button(dialog.gameObject, "Close", dialog, "Close");
+        for (int mark = 1; mark <= 5; mark++)
+            Child(dialog.gameObject, "Rate" + mark).AddComponent<Button>().onClick.AddPersistentListener(dialog, "Rate", mark);
         end.RateAppDialogPrefab = rate;
     }
 

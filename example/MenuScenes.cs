@@ -5,11 +5,18 @@ using UnityEngine.UI;
 // The consent and main menu scenes and the menu screens, with the fields their scripts read.
 public static class MenuScenes
 {
+    /// <summary>
+    /// The game's mixer, with its music and effect groups.
+    /// </summary>
+    public static readonly AudioMixerGroup MusicMixer = new AudioMixerGroup();
+    public static readonly AudioMixerGroup EffectMixer = new AudioMixerGroup(MusicMixer.audioMixer);
+
     public static void Consent()
     {
         GameObject root = new GameObject("Consent");
         root.SetActive(false);
         root.AddComponent<QualityAutoSetter>();
+        AudioSetter(root);
         SceneSwitcher switcher = root.AddComponent<SceneSwitcher>();
         // Disabled in the scene: GdprDialog enables it once its handlers are attached.
         root.AddComponent<GeoCountry>().enabled = false;
@@ -30,6 +37,7 @@ public static class MenuScenes
     {
         GameObject root = new GameObject("MainMenu");
         root.SetActive(false);
+        AudioSetter(root);
         Transform spawn = Child(root.transform, "PlayerSpawnPoint").transform;
         spawn.position = new Vector3(0, 0, 3);
         GameObject main = Child(root.transform, "MainPanel");
@@ -81,7 +89,7 @@ public static class MenuScenes
 
     /// <summary>
     /// The window menu: the default window opens the armory window, which opens the shop window.
-    /// Children: 0 the title, 1 the window container, 2 Back, 3 the settings button.
+    /// Children: 0 the title, 1 the window container, 2 Back, 3 Settings (the settings window).
     /// </summary>
     public static GladiatorMainMenu.MainMenuManager WindowMenu()
     {
@@ -96,6 +104,7 @@ public static class MenuScenes
         Button back = ButtonAt(root.transform, "Back");
         back.gameObject.AddComponent<KeyboardBackButton>();
         GameObject setting = ButtonAt(root.transform, "Settings").gameObject;
+        Host.Set(setting.AddComponent<GladiatorMainMenu.ShowMenuWindowBtn>(), "_windowPrefub", SettingsWindow());
         GladiatorMainMenu.MainMenuManager manager = root.AddComponent<GladiatorMainMenu.MainMenuManager>();
         Host.Set(manager, "_defaultWindow", main);
         Host.Set(manager, "_containerForWindow", container);
@@ -121,27 +130,24 @@ public static class MenuScenes
 
     /// <summary>
     /// The settings window prefab. Children: 0 sensitivity, 1 camera angle, 2 music, 3 effects,
-    /// 4 quality, 5 withdraw consent, 6 rate the app (Android only).
+    /// 4 quality (its caption child 0), 5 withdraw consent, 6 rate the app (Android only), 7 privacy policy.
     /// </summary>
     public static RectTransform SettingsWindow()
     {
         GameObject window = Host.Prefab("SettingsWindow");
         window.AddComponent<RectTransform>();
         window.AddComponent<QualityAutoSetter>();
-        AudioMixerGroup music = new AudioMixerGroup();
-        AudioMixerGroup effects = new AudioMixerGroup();
-        AudioSetterOnStart audio = window.AddComponent<AudioSetterOnStart>();
-        Host.Set(audio, "_musicMixer", music);
-        Host.Set(audio, "_effectMixer", effects);
+        AudioSetter(window);
         GladiatorMenuSetting setting = window.AddComponent<GladiatorMenuSetting>();
-        setting.MusicMixer = music;
-        setting.EffectMixer = effects;
+        setting.MusicMixer = MusicMixer;
+        setting.EffectMixer = EffectMixer;
         setting.SensitivitySlider = Child(window.transform, "Sensitivity").AddComponent<Slider>();
         setting.CameraAngleSlider = Child(window.transform, "CameraAngle").AddComponent<Slider>();
         setting.MusicToggle = Child(window.transform, "MusicOff").AddComponent<Toggle>();
         setting.EffectsToggle = Child(window.transform, "EffectsOff").AddComponent<Toggle>();
 
         Dropdown quality = Child(window.transform, "Quality").AddComponent<Dropdown>();
+        quality.captionText = Child(quality.transform, "Caption").AddComponent<Text>();
         quality.onValueChanged.AddPersistentListener(quality.gameObject.AddComponent<QualityDropdown>(), "ChangeValue");
 
         GdprWithdraw withdraw = window.AddComponent<GdprWithdraw>();
@@ -153,17 +159,32 @@ public static class MenuScenes
         rate.AddComponent<Image>();
         Host.Set(rate.AddComponent<BtnFofInstantiatePrefub>(), "_prefub", RateDialog());
         rate.AddComponent<VisibleByPlatform>().platforms = new[] { RuntimePlatform.Android };
+        ButtonAt(window.transform, "PrivacyPolicy").onClick.AddPersistentListener(withdraw, "OpenPrivacyPolicy");
         return (RectTransform)window.transform;
     }
 
+    /// <summary>
+    /// Sets the saved volume on the game's mixer when the scene starts.
+    /// </summary>
+    public static void AudioSetter(GameObject go)
+    {
+        AudioSetterOnStart audio = go.AddComponent<AudioSetterOnStart>();
+        Host.Set(audio, "_musicMixer", MusicMixer);
+        Host.Set(audio, "_effectMixer", EffectMixer);
+    }
+
     // The rate dialog prefab: RateAppDialog on its panel closes the whole dialog; Escape closes it.
+    // Panel children: 0 Close, 1-5 the marks.
     private static Transform RateDialog()
     {
         GameObject dialog = Host.Prefab("RateAppDialog");
         GameObject panel = Child(dialog.transform, "Panel");
+        RateAppDialog rate = panel.AddComponent<RateAppDialog>();
         Button close = ButtonAt(panel.transform, "Close");
-        close.onClick.AddPersistentListener(panel.AddComponent<RateAppDialog>(), "Close");
+        close.onClick.AddPersistentListener(rate, "Close");
         close.gameObject.AddComponent<KeyboardBackButton>();
+        for (int mark = 1; mark <= 5; mark++)
+            ButtonAt(panel.transform, "Rate" + mark).onClick.AddPersistentListener(rate, "Rate", mark);
         return dialog.transform;
     }
 

@@ -1,10 +1,12 @@
 /// <summary>
-/// Scenes by their build index.
+/// Scenes by their build index. MainMenu names the consent scene, which goes on to the menu once
+/// consent is stored, so a withdrawn consent is asked again on the way back to the menu.
 /// </summary>
 public enum Scene
 {
     Consent = 0,
     Arena = 1,
     TutorialArena = 2,
-    MainMenu = 3
+    Menu = 3,
+    MainMenu = Consent
 }

@@ -16,7 +16,7 @@ public class SceneSwitcher : MonoBehaviour
         if (GdprReady && !_switched)
         {
             _switched = true;
-            SwitchScene(Scene.MainMenu);
+            SwitchScene(Scene.Menu);
         }
     }
 

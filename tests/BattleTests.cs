@@ -92,9 +92,10 @@ public class BattleTests : GameTest, System.IDisposable
         Assert.Null(Find<RateAppDialog>());
 
         WinStory(19);
-        Find<RateAppDialog>().Rate(5);
-        Assert.Contains("Rating_Story_20_Mark_5", Events());
+        Host.Click(Find<RateAppDialog>().transform.GetChild(4).gameObject);
+        Assert.Contains("Rating_Story_20_Mark_4", Events());
         Assert.StartsWith("market://", Application.LastOpenedURL);
+        Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
 
         WinStory(13);
         Assert.Null(Find<RateAppDialog>());
@@ -272,7 +273,7 @@ public class BattleTests : GameTest, System.IDisposable
         Host.Click(Find<GamePauseMenuBtn>().gameObject);
         Assert.Contains("Menu_Story_1", Events());
         Host.Frame();
-        Assert.Equal(3, _loaded);
+        Assert.Equal((int)Scene.MainMenu, _loaded);
 
         Data.CurrentGold = 500;
         new GameObject("Settings").AddComponent<DeathMatchSettings>().StartDeathMatch(2);
@@ -284,7 +285,7 @@ public class BattleTests : GameTest, System.IDisposable
         Assert.Equal(350, Data.CurrentGold);
         Assert.Contains("Menu_DM_medium", Events());
         Host.Frame();
-        Assert.Equal(3, _loaded);
+        Assert.Equal((int)Scene.MainMenu, _loaded);
     }
 
     [Fact]

@@ -53,11 +53,15 @@ public class MenuTests : GameTest, IDisposable
         return t.gameObject;
     }
 
+    // The main menu as the game loads it; Preferences opens the settings window.
     private static Transform OpenSettings()
     {
-        Transform window = UnityEngine.Object.Instantiate(MenuScenes.SettingsWindow());
+        Scenes.Hook();
+        Scenes.Compose((int)Scene.Menu);
         Host.Frame();
-        return window;
+        Host.Click(Child(MainMenuManager.Instance, 1, 3));
+        Host.Frame();
+        return Child(MainMenuManager.Instance, 4, 1, 0).transform;
     }
 
     private static GdprDialog Consent(int state, string region)
@@ -99,16 +103,24 @@ public class MenuTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void Job02_WithdrawConsent()
+    public void Job02_WithdrawConsentAsksAgainInTheEu()
     {
         PlayerPrefs.SetInt("GdprState", 1);
         Assert.False(Child(OpenSettings(), 5).activeSelf);
+        Host.Reset();
         PlayerPrefs.SetInt("GdprState", 2);
-        GameObject withdraw = Child(OpenSettings(), 5);
-        Host.Click(withdraw);
-        Assert.Equal(3, PlayerPrefs.GetInt("GdprState"));
+        Transform window = OpenSettings();
+        Host.Click(Child(window, 7));
+        Assert.Equal("http://privacy.example/PrivacyPolicy.pdf", Application.LastOpenedURL);
+        Host.Click(Child(window, 5));
         Host.Frame();
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+        GdprDialog gdpr = UnityEngine.Object.FindObjectOfType<GdprDialog>();
+        Host.Set(gdpr.GetComponent<GeoCountry>(), "_regionCode", "DE");
+        Host.Frame();
+        Assert.True(gdpr.Dialog.activeSelf);
+        Host.Click(Child(gdpr.Dialog, 0));
+        Host.Frame();
+        Assert.True(MainMenuManager.Instance != null);
     }
 
     [Fact]
@@ -131,6 +143,11 @@ public class MenuTests : GameTest, IDisposable
         Assert.Equal("Gladiator", title.text);
         Assert.False(back.activeSelf);
         Assert.True(settings.activeSelf);
+        Host.Click(settings);
+        Host.Frame();
+        Assert.Equal("Settings", title.text);
+        Assert.NotNull(menu.GetComponentInChildren<GladiatorMenuSetting>());
+        Host.Click(back);
 
         Host.PressKey(KeyCode.Escape);
         Host.Frame();
@@ -218,23 +235,27 @@ public class MenuTests : GameTest, IDisposable
     [Fact]
     public void Job18_Settings()
     {
-        PlayerPrefs.SetFloat("_musicSaveString", 0);
+        PlayerPrefs.SetFloat("_effectSaveString", 0);
         Transform window = OpenSettings();
         GladiatorMenuSetting setting = window.GetComponent<GladiatorMenuSetting>();
-        float volume;
-        setting.MusicMixer.audioMixer.GetFloat("musicVolume", out volume);
-        Assert.Equal(-80, volume);
-        Assert.True(setting.MusicToggle.isOn);
+        Assert.True(setting.EffectsToggle.isOn);
 
         setting.SensitivitySlider.value = 0.5f;
-        setting.MusicToggle.isOn = false;
-        setting.EffectsToggle.isOn = true;
+        Host.Click(setting.MusicToggle.gameObject);
+        Host.Click(setting.EffectsToggle.gameObject);
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("_sensitivity"));
-        Assert.Equal(1, PlayerPrefs.GetFloat("_musicSaveString"));
-        Assert.Equal(0, PlayerPrefs.GetFloat("_effectSaveString"));
-        setting.MusicMixer.audioMixer.GetFloat("musicVolume", out volume);
+        Assert.Equal(0, PlayerPrefs.GetFloat("_musicSaveString"));
+        Assert.Equal(1, PlayerPrefs.GetFloat("_effectSaveString"));
+        float volume;
+        MenuScenes.EffectMixer.audioMixer.GetFloat("effectVolume", out volume);
         Assert.Equal(0, volume);
-        setting.EffectMixer.audioMixer.GetFloat("effectVolume", out volume);
+
+        // A new start: the mixer as the game's asset holds it, then the first scene.
+        MenuScenes.MusicMixer.audioMixer.SetFloat("musicVolume", 0);
+        SceneManager.LoadScene((int)Scene.Consent);
+        Host.Frame();
+        Host.Frame();
+        MenuScenes.MusicMixer.audioMixer.GetFloat("musicVolume", out volume);
         Assert.Equal(-80, volume);
     }
 
@@ -250,9 +271,23 @@ public class MenuTests : GameTest, IDisposable
         Dropdown dropdown = Child(window, 4).GetComponent<Dropdown>();
         Assert.Equal(new[] { "Low", "Medium", "High", "Ultra" }, dropdown.options.Select(o => o.text));
         Assert.Equal(auto, dropdown.value);
+        Text caption = Child(dropdown, 0).GetComponent<Text>();
+        Assert.Equal(dropdown.options[auto].text, caption.text);
         dropdown.value = auto == 0 ? 1 : 0;
+        Assert.Equal(dropdown.options[dropdown.value].text, caption.text);
         Assert.Equal(dropdown.value, QualitySettings.GetQualityLevel());
         Assert.Equal(dropdown.value, PlayerPrefs.GetInt("QualitySettings"));
+    }
+
+    [Fact]
+    public void Job20_RateTheAppFromTheSettingsWindow()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Host.Click(Child(OpenSettings(), 6));
+        Host.Click(Child(UnityEngine.Object.FindObjectOfType<RateAppDialog>(), 4));
+        Assert.Equal("market://details?id=com.example.game", Application.LastOpenedURL);
+        Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<RateAppDialog>());
     }
 
     [Fact]

@@ -15,6 +15,7 @@ namespace UnityEngine.Events
     {
         [SerializeField] internal Object _target;
         [SerializeField] internal string _methodName;
+        [SerializeField] internal int? _intArgument;
     }
 
     [Serializable]
@@ -22,9 +23,10 @@ namespace UnityEngine.Events
     {
         [SerializeField] private List<PersistentCall> _persistentCalls = new List<PersistentCall>();
 
-        // A listener wired as in the inspector: a method by name, with no argument or the event's.
-        public void AddPersistentListener(Object target, string method) =>
-            _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method });
+        // A listener wired as in the inspector: a method by name, with no argument, the event's or
+        // an int set with it.
+        public void AddPersistentListener(Object target, string method, int? argument = null) =>
+            _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method, _intArgument = argument });
 
             // Persistent listeners first, then the ones added by code, as Unity calls them.
         protected void Call(IEnumerable<Delegate> runtime, object[] args)
@@ -33,9 +35,10 @@ namespace UnityEngine.Events
             {
                 if (call._target == null)
                     continue;
-                MethodInfo m = Host.FindMethod(call._target.GetType(), call._methodName, args.Length);
+                object[] given = call._intArgument.HasValue ? new object[] { call._intArgument.Value } : args;
+                MethodInfo m = Host.FindMethod(call._target.GetType(), call._methodName, given.Length);
                 MethodInfo bare = Host.FindMethod(call._target.GetType(), call._methodName, 0);
-                Host.Guard(() => (m ?? bare ?? throw new MissingMethodException(call._target.GetType().Name, call._methodName)).Invoke(call._target, m != null ? args : new object[0]));
+                Host.Guard(() => (m ?? bare ?? throw new MissingMethodException(call._target.GetType().Name, call._methodName)).Invoke(call._target, m != null ? given : new object[0]));
             }
             foreach (Delegate d in runtime)
                 Host.Guard(() => d.DynamicInvoke(args));

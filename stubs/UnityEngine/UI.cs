@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;
 
@@ -97,7 +98,8 @@ public class Slider : Selectable
     }
 }
 
-public class Toggle : Selectable
+// A tap flips it.
+public class Toggle : Selectable, IPointerClickHandler
 {
     [Serializable]
     public class ToggleEvent : UnityEvent<bool>
@@ -120,6 +122,12 @@ public class Toggle : Selectable
                 _onValueChanged.Invoke(value);
             }
         }
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (interactable)
+            isOn = !isOn;
     }
 }
 
