@@ -177,9 +177,10 @@ public class BattleTests : GameTest, System.IDisposable
         Assert.Null(Find<RateAppDialog>());
 
         WinStory(19);
-        Find<RateAppDialog>().Rate(5);
-        Assert.Contains("Rating_Story_20_Mark_5", Events());
+        Host.Click(Find<RateAppDialog>().transform.GetChild(4).gameObject);
+        Assert.Contains("Rating_Story_20_Mark_4", Events());
         Assert.StartsWith("market://", Application.LastOpenedURL);
+        Assert.Equal(1, PlayerPrefs.GetInt("AppRated"));
 
         WinStory(13);
         Assert.Null(Find<RateAppDialog>());
