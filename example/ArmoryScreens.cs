@@ -2,17 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The armory panel's content in the main menu: tabs, card pager, one card, camera, gold label.
+/// The armory panel's content in the main menu: tabs, card pager, one card, the stat screen, gold
+/// label; and the armory camera, which stays in the menu scene.
 /// </summary>
 public static class ArmoryScreens
 {
-    public static ArmoryManager Armory(Transform parent)
+    public static void Camera(GameObject root)
     {
-        // Built inactive, so every field is filled before the scripts wake, as a loaded scene is.
-        GameObject root = new GameObject("Armory");
-        root.SetActive(false);
-        root.transform.SetParent(parent, false);
-
         ArmoryMenuCameraController camera = ShopScreens.Add<ArmoryMenuCameraController>(root, "ArmoryCamera");
         camera.transform.position = new Vector3(0f, 1.6f, 3f);
         Host.Set(camera, "_startCameraTransform", Point(root, "StartView", new Vector3(0f, 1.6f, 3f)));
@@ -21,13 +17,22 @@ public static class ArmoryScreens
         Host.Set(camera, "_transformForCameraWithTwoHandWeapon", Point(root, "TwoHandView", new Vector3(-1f, 1.2f, 1.5f)));
         Host.Set(camera, "_transformForCameraWithShield", Point(root, "ShieldView", new Vector3(1.2f, 1f, 0.5f)));
         Host.Set(camera, "_transformForLockAt", Point(root, "LookAt", new Vector3(0f, 1f, 0f)));
+    }
+
+    /// <summary>
+    /// The armory prefab, loaded while the armory panel is open.
+    /// </summary>
+    public static RectTransform Armory()
+    {
+        GameObject root = Host.Prefab("Armory");
+        root.AddComponent<RectTransform>();
 
         ArmoryManager manager = ShopScreens.Add<ArmoryManager>(root, "ArmoryManager");
         ItemCardPanelManager panel = ShopScreens.Add<ItemCardPanelManager>(root, "CardPanel");
         Button previous = ShopScreens.Add<Button>(root, "PreviousButton");
-        previous.onClick.AddListener(() => panel.ChangeCard(true));
+        previous.onClick.AddPersistentListener(panel, "ChangeCard", true);
         Button next = ShopScreens.Add<Button>(root, "NextButton");
-        next.onClick.AddListener(() => panel.ChangeCard(false));
+        next.onClick.AddPersistentListener(panel, "ChangeCard", false);
         Host.Set(panel, "_previousButton", previous);
         Host.Set(panel, "_nextButton", next);
         Host.Set(panel, "_cardInfo", Card(root));
@@ -50,12 +55,13 @@ public static class ArmoryScreens
             Host.Set(tab.gameObject.AddComponent<ArmorySortingTab>(), "_currentTabState", i);
         }
 
+        GameObject stats = CharacterScreens.CharacterStats(root.transform);
+        ShopScreens.Add<Button>(root, "OpenStats").onClick.AddPersistentListener(stats, "SetActive", true);
         ShopScreens.Add<Text>(root, "GoldLabel").gameObject.AddComponent<CurrentGoldShower>();
-        root.SetActive(true);
-        return manager;
+        return (RectTransform)root.transform;
     }
 
-    public static BuyPanel BuyPanel()
+    private static BuyPanel BuyPanel()
     {
         GameObject prefab = Host.Prefab("BuyPanel");
         BuyPanel panel = prefab.AddComponent<BuyPanel>();

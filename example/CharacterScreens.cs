@@ -2,29 +2,20 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The character screens: the stat upgrade screen, the stat comparison bars, and a bot's spawn
+/// The character screens: the stat upgrade screen with the stat comparison bars, and a bot's spawn
 /// point, with the objects and serialized fields their scripts read.
 /// </summary>
 public static class CharacterScreens
 {
     /// <summary>
-    /// The armory camera the card turns to the character; the card with its pending counters, the
-    /// total card (Confirm, Cancel) and the Health, Strength and Endurance buttons; the gold
-    /// shortage popup (the child "InAppPanel" of "Popup").
+    /// Built closed under the parent: the card with its pending counters, the total card (Confirm,
+    /// Cancel) and the Health, Strength and Endurance buttons; the gold shortage popup (the child
+    /// "InAppPanel" of "Popup") with its gold shop button; the bars.
     /// </summary>
-    public static CharacterParamsCard CharacterStats()
+    public static GameObject CharacterStats(Transform parent)
     {
-        GameObject root = new GameObject("CharacterStats");
+        GameObject root = Child(parent, "CharacterStats");
         root.SetActive(false);
-        ArmoryMenuCameraController camera = Child(root.transform, "ArmoryCamera").AddComponent<ArmoryMenuCameraController>();
-        Transform start = Child(root.transform, "StartView").transform;
-        Transform view = Child(root.transform, "CharacterView").transform;
-        start.position = camera.transform.position = new Vector3(0, 1.5f, 4);
-        view.position = new Vector3(0, 1.5f, 2);
-        Host.Set(camera, "_startCameraTransform", start);
-        Host.Set(camera, "_characterStartCameraTransform", view);
-        Host.Set(camera, "_transformForLockAt", Child(root.transform, "Character").transform);
-
         CharacterParamsCard card = Child(root.transform, "Card").AddComponent<CharacterParamsCard>();
         GameObject total = Child(card.transform, "Total");
         Host.Set(card, "_totalCard", total);
@@ -43,9 +34,14 @@ public static class CharacterScreens
             Host.Set(setting, "_value", Label(button.transform, "Value"));
             Host.Set(setting, "_price", Label(button.transform, "Price"));
             Host.Set(setting, "_buttonPlus", Child(button.transform, "Plus"));
-            Host.Set(setting, "_buttonMoney", Child(button.transform, "Money").AddComponent<Image>());
+            Image money = Child(button.transform, "Money").AddComponent<Image>();
+            Text atMax = Label(button.transform, "AtMax");
+            // Built in the Available look, which Update keeps until the state changes.
+            money.gameObject.SetActive(false);
+            atMax.gameObject.SetActive(false);
+            Host.Set(setting, "_buttonMoney", money);
             Host.Set(setting, "_coinIcon", Child(button.transform, "Coin"));
-            Host.Set(setting, "_atMaxText", Label(button.transform, "AtMax"));
+            Host.Set(setting, "_atMaxText", atMax);
             button.onClick.AddPersistentListener(setting, "Click");
         }
 
@@ -54,18 +50,18 @@ public static class CharacterScreens
         panel.AddComponent<RectTransform>().sizeDelta = new Vector2(300, 200);
         Host.Set(popup, "_inAppPanel", panel);
         Host.Set(popup, "_amountText", Label(panel.transform, "Amount"));
-        root.SetActive(true);
-        return card;
+        ShopScreens.OpenInAppsButton(panel.transform, true);
+        StatBars(root.transform);
+        return root;
     }
 
     /// <summary>
     /// One bar pair a stat, children in ShowerCharParamDelta.CharParamTypes order.
     /// </summary>
-    public static MainCharacteraramsDelta StatBars()
+    private static void StatBars(Transform parent)
     {
-        GameObject root = new GameObject("StatBars");
-        root.SetActive(false);
-        MainCharacteraramsDelta delta = root.AddComponent<MainCharacteraramsDelta>();
+        GameObject root = Child(parent, "StatBars");
+        root.AddComponent<MainCharacteraramsDelta>();
         foreach (ShowerCharParamDelta.CharParamTypes type in System.Enum.GetValues(typeof(ShowerCharParamDelta.CharParamTypes)))
         {
             ShowerCharParamDelta bar = Child(root.transform, type.ToString()).AddComponent<ShowerCharParamDelta>();
@@ -74,8 +70,6 @@ public static class CharacterScreens
             Host.Set(bar, "_current", Child(bar.transform, "Current").AddComponent<Image>());
             bar.ValueText = Label(bar.transform, "Value");
         }
-        root.SetActive(true);
-        return delta;
     }
 
     /// <summary>

@@ -62,7 +62,9 @@ public static class MenuScenes
             int chosen = difficulty;
             ButtonAt(fightPit.transform, "DeathMatch" + chosen).onClick.AddListener(() => deathMatch.StartDeathMatch(chosen));
         }
-        ArmoryScreens.Armory(armory.transform);
+        // The armory is loaded while its panel is open; its camera stays in the scene.
+        ArmoryScreens.Camera(root);
+        Host.Set(Child(armory.transform, "ArmoryPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", ArmoryScreens.Armory());
         // The settings window is loaded while the preferences panel is open.
         Host.Set(Child(preferences.transform, "SettingsPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", SettingsWindow());
         root.SetActive(true);

@@ -40,9 +40,6 @@ public class InAppsManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (Instance == this)
-            Instance = null;
-
         if (OnEndManager != null)
             OnEndManager();
     }

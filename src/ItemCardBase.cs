@@ -146,7 +146,7 @@ public class ItemCardBase : MonoBehaviour
             if (BuyCardCheck())
             {
                 _buyButton.gameObject.SetActive(true);
-                _buyButton.onClick.AddListener(Purchase);
+                _buyButton.onClick.AddListener(OpenBuyPanel);
                 _buttonText.text = XLocalization.Get("buy");
                 _cardStateInfoText.gameObject.SetActive(false);
             }
@@ -185,6 +185,23 @@ public class ItemCardBase : MonoBehaviour
         Purchase();
     }
 
+    /// <summary>
+    /// Asks before buying; with the gold short at the press, the panel only says so.
+    /// </summary>
+    private void OpenBuyPanel()
+    {
+        BuyPanel panel = Instantiate(ArmoryManager.Instance.BuyPanelPrefab, ArmoryManager.Instance.transform);
+
+        if (BuyCardCheck())
+        {
+            panel.PrepareForBuy(_itemName.text, _itemPrice.text);
+            panel.ButtonAccept.onClick.AddListener(Purchase);
+            panel.ButtonAccept.onClick.AddListener(() => Destroy(panel.gameObject));
+        }
+        else
+            panel.PrepareForOk();
+    }
+
     private bool BuyCardCheck()
     {
         int gold = GameData.GetGameData().CurrentGold;
@@ -211,7 +228,7 @@ public class ItemCardBase : MonoBehaviour
         MediatorUnityAnalytics.SendEvent("Market_Buy_" + _thisCardItem.ItemName, AnalyticEventOnBtnUp.dictionryForAnalityc);
 
         // Swaps the listener so a second click equips the item instead of buying it again.
-        _buyButton.onClick.RemoveListener(Purchase);
+        _buyButton.onClick.RemoveListener(OpenBuyPanel);
         _buyButton.onClick.AddListener(EquipedCheck);
         _buyButton.gameObject.SetActive(true);
         _buttonText.text = XLocalization.Get("equip");

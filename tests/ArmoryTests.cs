@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using BattleGenerator;
 using DZ_RPG_Engine;
 using PrilaVo.AdvertisingManager;
 using UnityEngine;
@@ -33,15 +34,16 @@ public class ArmoryTests : GameTest
         return Find<Transform>(root, name).gameObject;
     }
 
-    /// <summary>The armory of a new game with this gold and progress; returns its root.</summary>
+    /// <summary>The main menu of a new game with this gold and progress, armory open; returns its root.</summary>
     internal static Transform OpenArmory(int gold, int progress)
     {
+        Scenes.Compose(3);
         GameData.GetGameData().CurrentGold = gold;
         GameData.GetGameData().CurrentProgress = progress;
         GameData.GetGameData().Save();
-        ArmoryManager armory = ArmoryScreens.Armory(new GameObject("ArmoryPanel").transform);
+        Host.Click(Find(MainMenuManager.Instance, "Armory"));
         Host.Frame();
-        return armory.transform.parent;
+        return MainMenuManager.Instance.transform;
     }
 
     private static string Shown(Transform armory)
@@ -88,23 +90,56 @@ public class ArmoryTests : GameTest
     }
 
     [Fact]
-    public void CardsLockOfferGoldAndBuy()
+    public void CardsLockOrOfferGold()
     {
-        Transform armory = OpenArmory(500, 0);
-        Host.Click(Find(armory, "BuyButton"));
-        Assert.Equal(200, GameData.GetGameData().CurrentGold);
-        Assert.Contains(GameData.GetGameData().GetPurchasedItems(), i => i is Weapon && i.Appearance == 1);
-        Assert.Equal(XLocalization.Get("equipped"), Find<Text>(armory, "notFoundInfoText").text);
+        // The hatchet costs 300 of the 200 held.
+        Transform armory = OpenArmory(200, 0);
+        Assert.True(Find(armory, "OpenInAppsPanelButton").activeSelf && Find(armory, "RewardButton").activeSelf);
+        Assert.False(Find(armory, "BuyButton").activeSelf);
 
         Host.Click(Find(armory, "NextButton"));
         Assert.True(Find(armory, "lockItem").activeSelf && Find(armory, "silverArenaIcon").activeSelf);
-        Assert.False(Find(armory, "BuyButton").activeSelf);
+        Assert.False(Find(armory, "BuyButton").activeSelf || Find(armory, "OpenInAppsPanelButton").activeSelf);
+    }
 
-        // The parma costs 350 of the 200 left.
+    [Fact]
+    public void BuyAsksThroughThePanel()
+    {
+        Transform armory = OpenArmory(1000, 0);
+        Host.Click(Find(armory, "BuyButton"));
+        Host.Click(Find(armory, "buttonCancel"));
+        Assert.Null(Object.FindObjectOfType<BuyPanel>());
+        Host.Click(Find(armory, "BuyButton"));
+        Assert.Equal("Do you want to buy a " + XLocalization.Get("hatchet") + " for 300 gold?", Find<Text>(armory, "Text").text);
+        Host.Click(Find(armory, "buttonAccept"));
+        Assert.Null(Object.FindObjectOfType<BuyPanel>());
+        Assert.Equal(XLocalization.Get("equipped"), Find<Text>(armory, "notFoundInfoText").text);
+
+        // The parma, 350.
         Host.Click(Find(armory, "OnShield"));
-        Assert.Equal(XLocalization.Get("parma"), Shown(armory));
-        Assert.True(Find(armory, "OpenInAppsPanelButton").activeSelf);
-        Assert.False(Find(armory, "BuyButton").activeSelf);
+        Host.Click(Find(armory, "BuyButton"));
+        Host.Click(Find(armory, "buttonAccept"));
+        GameData.Unload();
+        Assert.Equal(350, GameData.GetGameData().CurrentGold);
+        Assert.Equal(new[] { "CLOTHES 0", "RIGHT_HAND 1", "LEFT_HAND 1" }, GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects.Select(c => c.Slot + " " + c.CarredRPGGameObject.Appearance));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void LookedAtItemStaysOutOfBattle()
+    {
+        Scenes.Hook();
+        Transform menu = OpenArmory(0, 0);
+        Host.Click(Find(menu, "NextButton"));
+        Assert.True(Find(menu, "lockItem").activeSelf);
+        Host.Click(Find(Find<Transform>(menu, "ArmoryPanel"), "Back"));
+        Host.Click(Find(menu, "FightPit"));
+        Host.Click(Find(menu, "Play"));
+        Host.Frame();
+        Host.Frame();
+        HumanCharacter player = ((BattleSPCommandMatch)StaticBattleGenerator.CurrentBattleParams).Wariors[0][0];
+        Assert.Equal(new[] { "RIGHT_HAND 0", "CLOTHES 0" }, player.ClosedOnHuman.AllCarringObjects.Select(c => c.Slot + " " + c.CarredRPGGameObject.Appearance));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -136,20 +171,5 @@ public class ArmoryTests : GameTest
         File.WriteAllText(RemoteSettings.File, "{\"remoteSettingsVersion\":2,\"itemCount\":1,\"item0\":\"0|1|0|stick|5\"}");
         RemoteSettings.ForceUpdate();
         Assert.Equal(new[] { "club", "toga" }, ItemManagerAsset.Instance.AllItems.Select(i => i.ItemName));
-    }
-
-    [Fact]
-    public void BuyPanelAsksThePriceOrJustSaysOk()
-    {
-        BuyPanel buy = Object.Instantiate(ArmoryScreens.BuyPanel());
-        buy.PrepareForBuy("Gladius", "150");
-        Assert.Equal("Do you want to buy a Gladius for 150 gold?", Find<Text>(buy, "Text").text);
-        Assert.False(Find(buy, "buttonOk").activeSelf);
-
-        BuyPanel ok = Object.Instantiate(ArmoryScreens.BuyPanel());
-        ok.PrepareForOk();
-        Assert.False(Find(ok, "buttonAccept").activeSelf || Find(ok, "buttonCancel").activeSelf);
-        Host.Click(Find(ok, "buttonOk"));
-        Assert.True(ok == null);
     }
 }

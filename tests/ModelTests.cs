@@ -8,6 +8,11 @@ using Xunit;
 
 public class ModelTests : GameTest
 {
+    public ModelTests()
+    {
+        ArmoryTests.ResetShop();
+    }
+
     private static GameData Data
     {
         get { return GameData.GetGameData(); }
@@ -26,40 +31,27 @@ public class ModelTests : GameTest
         return found.gameObject;
     }
 
+    /// <summary>The stat screen opened from the armory at this gold.</summary>
     private static CharacterParamsCard StatScreen(int gold)
     {
-        Data.CurrentGold = gold;
-        Data.Save();
-        CharacterParamsCard card = CharacterScreens.CharacterStats();
+        Host.Click(ArmoryTests.Find(ArmoryTests.OpenArmory(gold, 0), "OpenStats"));
         Host.Frame();
-        return card;
+        return Object.FindObjectOfType<CharacterParamsCard>();
     }
 
     [Fact]
-    public void BoughtItemStaysBoughtAndEquippedAfterUnload()
+    public void StatScreenFromTheArmoryTurnsTheCameraChargesConfirmedUpgradesAndCancels()
     {
-        Data.CurrentGold = 1000;
-        Data.Save();
-        ArmoryScreens.Armory(null);
-        Host.Frame();
-        ItemCardBase card = Object.FindObjectOfType<ItemCardBase>();
-        Host.Click(Child(card, "BuyButton"));
-
-        GameData.Unload();
-        RPGGameObject hatchet = Data.GetPurchasedItems().Single(i => i.ConvertToItemType() == ItemType.oneHand && i.Appearance == 1);
-        Assert.Same(Data.MainCharacter, hatchet.CarredBy);
-        Assert.Equal(700, Data.CurrentGold);
-    }
-
-    [Fact]
-    public void ConfirmChargesTheUpgradesAndCancelPutsTheSavedStatBack()
-    {
-        CharacterParamsCard card = StatScreen(1000);
+        CharacterParamsCard card = StatScreen(500);
+        Transform menu = MainMenuManager.Instance.transform;
+        Host.Run(2);
+        Assert.True(ArmoryTests.Find<Transform>(menu, "ArmoryCamera").position == ArmoryTests.Find<Transform>(menu, "CharacterView").position);
+        Assert.False(Child(card, "Strength/Money").activeSelf || Child(card, "Strength/AtMax").activeSelf);
         Host.Click(Child(card, "Strength"));
         Host.Click(Child(card, "Strength"));
         Host.Click(Child(card, "Total/Confirm"));
         GameData.Unload();
-        Assert.Equal(700, Data.CurrentGold);
+        Assert.Equal(200, Data.CurrentGold);
         Assert.Equal(12, Data.MainCharacter.MaxSterngth);
 
         Host.Click(Child(card, "Health"));
@@ -67,11 +59,19 @@ public class ModelTests : GameTest
         Host.Click(Child(card, "Total/Cancel"));
         Assert.Equal(10, Data.MainCharacter.MaxHealth);
         Assert.Equal("10", Child(card, "Health/Value").GetComponent<Text>().text);
-        Assert.Equal(700, card.Residue);
+        Assert.Equal(200, card.Residue);
+
+        // The hatchet's Buy, shown at 500 gold, is pressed at 200: the panel only says so.
+        Host.Click(ArmoryTests.Find(menu, "BuyButton"));
+        Assert.Equal("Need more gold!", ArmoryTests.Find<Text>(menu, "Text").text);
+        Host.Click(ArmoryTests.Find(menu, "buttonOk"));
+        Assert.Null(Object.FindObjectOfType<BuyPanel>());
+        Assert.True(ArmoryTests.Find<Transform>(menu, "ArmoryCamera").position == ArmoryTests.Find<Transform>(menu, "CharacterView").position);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
-    public void UpgradeBeyondTheResidueOpensThePopupUntilAClickOutside()
+    public void UpgradeBeyondTheResidueOffersTheShortGoldInTheShopUntilAClickOutside()
     {
         CharacterParamsCard card = StatScreen(50);
         Host.Click(Child(card, "Endurance"));
@@ -80,6 +80,19 @@ public class ModelTests : GameTest
         Assert.Equal("50", Child(panel.transform, "Amount").GetComponent<Text>().text);
         Assert.Equal(50, InAppsManager.difficitGold);
         Assert.Equal(10, Data.MainCharacter.MaxEndurence);
+
+        // The popup's button opens the shop on the deficit; a pack is answered unpaid; the shop closes.
+        Host.Click(Child(panel.transform, "OpenInAppsPanelButton"));
+        Host.Frame();
+        InAppsManager shop = InAppsManager.Instance;
+        Assert.Contains("50", ArmoryTests.Find<Text>(shop, "Description").text);
+        Host.Click(ArmoryTests.Find(shop, "BuyButton"));
+        Host.Frame();
+        Host.Click(ArmoryTests.Find(shop, "CloseButton"));
+        Assert.True(InAppsManager.Instance == null);
+        Assert.Equal(50, Data.CurrentGold);
+        Assert.Empty(Host.Errors);
+        Host.Run(0.4f);
 
         Host.MouseDown(0, Vector3.zero);
         Host.Frame();
@@ -93,12 +106,14 @@ public class ModelTests : GameTest
     [Fact]
     public void PreviewingAStrongerWeaponShowsTheStrengthBarHigher()
     {
-        MainCharacteraramsDelta bars = CharacterScreens.StatBars();
-        StaticCharacterCustomizator.ClothObject(RPGObjectsAsset.Instance.GetWeapon(3, WeaponType.Two_Handed));
+        Transform menu = ArmoryTests.OpenArmory(0, 0);
+        Host.Click(ArmoryTests.Find(menu, "OnTwoHand"));
+        Host.Click(ArmoryTests.Find(menu, "OpenStats"));
         Host.Frame();
+        MainCharacteraramsDelta bars = Object.FindObjectOfType<MainCharacteraramsDelta>();
 
         ShowerCharParamDelta strength = bars.GetComponentsInChildren<ShowerCharParamDelta>()[0];
-        Assert.Equal("82/122", strength.ValueText.text);
+        Assert.Equal("55/122", strength.ValueText.text);
         Assert.Equal(new Color(0, 1, 0, 1), strength.ValueText.color);
         Assert.Equal(new Color(0, 0.5f, 0, 1), Child(strength, "Current").GetComponent<Image>().color);
         Assert.Equal(new Color(1, 0, 0, 1), bars.GetComponentsInChildren<ShowerCharParamDelta>()[1].ValueText.color);

@@ -15,6 +15,7 @@ namespace UnityEngine.Events
     {
         [SerializeField] internal Object _target;
         [SerializeField] internal string _methodName;
+        [SerializeField] internal bool? _boolArgument;
     }
 
     [Serializable]
@@ -26,6 +27,10 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string method) =>
             _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method });
 
+        // One with a bool set in the inspector, as GameObject.SetActive(true).
+        public void AddPersistentListener(Object target, string method, bool argument) =>
+            _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method, _boolArgument = argument });
+
             // Persistent listeners first, then the ones added by code, as Unity calls them.
         protected void Call(IEnumerable<Delegate> runtime, object[] args)
         {
@@ -33,9 +38,10 @@ namespace UnityEngine.Events
             {
                 if (call._target == null)
                     continue;
-                MethodInfo m = Host.FindMethod(call._target.GetType(), call._methodName, args.Length);
+                object[] given = call._boolArgument.HasValue ? new object[] { call._boolArgument.Value } : args;
+                MethodInfo m = Host.FindMethod(call._target.GetType(), call._methodName, given.Length);
                 MethodInfo bare = Host.FindMethod(call._target.GetType(), call._methodName, 0);
-                Host.Guard(() => (m ?? bare ?? throw new MissingMethodException(call._target.GetType().Name, call._methodName)).Invoke(call._target, m != null ? args : new object[0]));
+                Host.Guard(() => (m ?? bare ?? throw new MissingMethodException(call._target.GetType().Name, call._methodName)).Invoke(call._target, m != null ? given : new object[0]));
             }
             foreach (Delegate d in runtime)
                 Host.Guard(() => d.DynamicInvoke(args));
