@@ -16,6 +16,7 @@ namespace UnityEngine.Events
         [SerializeField] internal Object _target;
         [SerializeField] internal string _methodName;
         [SerializeField] internal int? _intArgument;
+        [SerializeField] internal bool? _boolArgument;
     }
 
     [Serializable]
@@ -28,6 +29,10 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string method, int? argument = null) =>
             _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method, _intArgument = argument });
 
+        // One with a bool set in the inspector, as GameObject.SetActive(true).
+        public void AddPersistentListener(Object target, string method, bool argument) =>
+            _persistentCalls.Add(new PersistentCall { _target = target, _methodName = method, _boolArgument = argument });
+
             // Persistent listeners first, then the ones added by code, as Unity calls them.
         protected void Call(IEnumerable<Delegate> runtime, object[] args)
         {
@@ -35,7 +40,8 @@ namespace UnityEngine.Events
             {
                 if (call._target == null)
                     continue;
-                object[] given = call._intArgument.HasValue ? new object[] { call._intArgument.Value } : args;
+                object[] given = call._intArgument.HasValue ? new object[] { call._intArgument.Value }
+                    : call._boolArgument.HasValue ? new object[] { call._boolArgument.Value } : args;
                 MethodInfo m = Host.FindMethod(call._target.GetType(), call._methodName, given.Length);
                 MethodInfo bare = Host.FindMethod(call._target.GetType(), call._methodName, 0);
                 Host.Guard(() => (m ?? bare ?? throw new MissingMethodException(call._target.GetType().Name, call._methodName)).Invoke(call._target, m != null ? given : new object[0]));
