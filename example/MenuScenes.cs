@@ -140,7 +140,6 @@ public static class MenuScenes
         GameObject window = Host.Prefab("SettingsWindow");
         window.AddComponent<RectTransform>();
         window.AddComponent<QualityAutoSetter>();
-        AudioSetter(window);
         GladiatorMenuSetting setting = window.AddComponent<GladiatorMenuSetting>();
         setting.MusicMixer = MusicMixer;
         setting.EffectMixer = EffectMixer;

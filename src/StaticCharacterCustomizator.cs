@@ -52,12 +52,7 @@ public static class StaticCharacterCustomizator
     /// </summary>
     public static RPGGameObject HasObjectIn(CarringType slot)
     {
-        foreach (CarredObject carred in GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects)
-        {
-            if (carred.Slot == slot)
-                return carred.CarredRPGGameObject;
-        }
-        return null;
+        return GameData.GetGameData().MainCharacter.ClosedOnHuman.ObjectIn(slot);
     }
 
     /// <summary>

@@ -21,6 +21,19 @@ namespace DZ_RPG_Engine
         }
 
         /// <summary>
+        /// What the slot holds, null when it is empty.
+        /// </summary>
+        public RPGGameObject ObjectIn(CarringType slot)
+        {
+            foreach (CarredObject carred in _allCarringObjects)
+            {
+                if (carred.Slot == slot)
+                    return carred.CarredRPGGameObject;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Puts the object into the slot if the slot takes its kind, replacing what the slot held.
         /// A two-handed weapon frees both hands; a one-handed weapon or a shield frees the two-hand
         /// slot.

@@ -77,11 +77,11 @@ namespace TPC_Controller
 			if (foe == null)
 				return;
 
-			Weapon weapon = Carried(human, CarringType.RIGHT_HAND) ?? Carried(human, CarringType.TWO_HANDS);
+			Weapon weapon = (human.ClosedOnHuman.ObjectIn(CarringType.RIGHT_HAND) ?? human.ClosedOnHuman.ObjectIn(CarringType.TWO_HANDS)) as Weapon;
 			_nextStrike = Time.time + (weapon == null ? 1 : 1 / weapon.Speed);
 			DamageParameters damage = new DamageParameters(GetComponent<InteractiveObject>(), (weapon == null ? 0 : weapon.Damage) * human.MaxSterngth / 10);
 			HumanCharacter victim = foe.Human;
-			if ((victim.AILevelMask & 1) != 0 && Carried(victim, CarringType.LEFT_HAND) != null && Random.Range(0, 3) == 0)
+			if ((victim.AILevelMask & 1) != 0 && victim.ClosedOnHuman.ObjectIn(CarringType.LEFT_HAND) != null && Random.Range(0, 3) == 0)
 				TPCGlobalEventSystem.Block(damage, foe.GetComponent<InteractiveObject>());
 			else
 				foe.GetComponent<HumanAdapter>().Hit(damage);
@@ -101,16 +101,6 @@ namespace TPC_Controller
 				}
 			}
 			return nearest;
-		}
-
-		private static Weapon Carried(HumanCharacter human, CarringType slot)
-		{
-			foreach (CarredObject carred in human.ClosedOnHuman.AllCarringObjects)
-			{
-				if (carred.Slot == slot)
-					return carred.CarredRPGGameObject as Weapon;
-			}
-			return null;
 		}
 	}
 }
