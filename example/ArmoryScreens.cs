@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The armory panel's content in the main menu: tabs, card pager, one card, the stat screen, gold
+/// The armory panel's content in the main menu: tabs, card pager, one card, the stat bars, gold
 /// label; and the armory camera, which stays in the menu scene.
 /// </summary>
 public static class ArmoryScreens
@@ -55,8 +55,7 @@ public static class ArmoryScreens
             Host.Set(tab.gameObject.AddComponent<ArmorySortingTab>(), "_currentTabState", i);
         }
 
-        GameObject stats = CharacterScreens.CharacterStats(root.transform);
-        ShopScreens.Add<Button>(root, "OpenStats").onClick.AddPersistentListener(stats, "SetActive", true);
+        CharacterScreens.StatBars(root.transform);
         ShopScreens.Add<Text>(root, "GoldLabel").gameObject.AddComponent<CurrentGoldShower>();
         return (RectTransform)root.transform;
     }

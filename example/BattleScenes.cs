@@ -83,12 +83,13 @@ public static class BattleScenes
         config.MaxHealth = 5;
         bot.AddComponent<AutoSpawner>();
         Transform hud = GameEnd();
-        MenuScenes.Hints(tutorial.transform, (RectTransform)hud.GetChild(1), (RectTransform)hud.GetChild(0));
+        GameObject hints = MenuScenes.Hints(tutorial.transform, (RectTransform)hud.GetChild(1), (RectTransform)hud.GetChild(0));
+        Host.Set(hud.parent.GetComponent<GameEndController>(), "_hideOnEnd", new[] { hud.gameObject, hints });
     }
 
     /// <summary>
     /// The battle's UI: the hud (child 0: Joystick, Attack, Pause) hides at the end, the panels
-    /// open under it.
+    /// open under it; Escape closes the rate dialog.
     /// </summary>
     private static Transform GameEnd()
     {
@@ -110,7 +111,7 @@ public static class BattleScenes
         Host.Set(end, "_hideOnEnd", new GameObject[] { hud });
         GameObject rate = Host.Prefab("RateApp");
         RateAppDialog dialog = Child(rate, "Dialog").AddComponent<RateAppDialog>();
-        Button(dialog.gameObject, "Close", dialog, "Close");
+        Button(dialog.gameObject, "Close", dialog, "Close").gameObject.AddComponent<KeyboardBackButton>();
         for (int mark = 1; mark <= 5; mark++)
             Child(dialog.gameObject, "Rate" + mark).AddComponent<Button>().onClick.AddPersistentListener(dialog, "Rate", mark);
         end.RateAppDialogPrefab = rate;

@@ -8,14 +8,14 @@ using UnityEngine.UI;
 public static class CharacterScreens
 {
     /// <summary>
-    /// Built closed under the parent: the card with its pending counters, the total card (Confirm,
+    /// The stat screen prefab: the card with its pending counters, the total card (Confirm,
     /// Cancel) and the Health, Strength and Endurance buttons; the gold shortage popup (the child
     /// "InAppPanel" of "Popup") with its gold shop button; the bars.
     /// </summary>
-    public static GameObject CharacterStats(Transform parent)
+    public static RectTransform CharacterStats()
     {
-        GameObject root = Child(parent, "CharacterStats");
-        root.SetActive(false);
+        GameObject root = Host.Prefab("CharacterStats");
+        root.AddComponent<RectTransform>();
         CharacterParamsCard card = Child(root.transform, "Card").AddComponent<CharacterParamsCard>();
         GameObject total = Child(card.transform, "Total");
         Host.Set(card, "_totalCard", total);
@@ -52,13 +52,13 @@ public static class CharacterScreens
         Host.Set(popup, "_amountText", Label(panel.transform, "Amount"));
         ShopScreens.OpenInAppsButton(panel.transform, true);
         StatBars(root.transform);
-        return root;
+        return (RectTransform)root.transform;
     }
 
     /// <summary>
     /// One bar pair a stat, children in ShowerCharParamDelta.CharParamTypes order.
     /// </summary>
-    private static void StatBars(Transform parent)
+    public static void StatBars(Transform parent)
     {
         GameObject root = Child(parent, "StatBars");
         root.AddComponent<MainCharacteraramsDelta>();

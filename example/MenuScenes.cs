@@ -31,7 +31,8 @@ public static class MenuScenes
 
     /// <summary>
     /// Children of MainMenuManager's object: 0 the spawn point, 1-4 the main, fight pit, armory
-    /// and preferences panels (Back, SettingsPoint, Tutorial).
+    /// (Back, ArmoryPoint with OpenStats, StatsPoint with OpenItems) and preferences panels (Back,
+    /// SettingsPoint, Tutorial).
     /// </summary>
     public static void MainMenu()
     {
@@ -70,9 +71,18 @@ public static class MenuScenes
             int chosen = difficulty;
             ButtonAt(fightPit.transform, "DeathMatch" + chosen).onClick.AddListener(() => deathMatch.StartDeathMatch(chosen));
         }
-        // The armory is loaded while its panel is open; its camera stays in the scene.
+        // The armory panel loads the items or the stat screen, each at its own point, so the item
+        // preview is gone while the stats are open; it opens again on the items. Its camera stays
+        // in the scene.
         ArmoryScreens.Camera(root);
-        Host.Set(Child(armory.transform, "ArmoryPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", ArmoryScreens.Armory());
+        GameObject items = Child(armory.transform, "ArmoryPoint");
+        GameObject stats = Child(armory.transform, "StatsPoint");
+        Host.Set(items.AddComponent<LoadRectPrefubAtPoint>(), "_prefub", ArmoryScreens.Armory());
+        Host.Set(stats.AddComponent<LoadRectPrefubAtPoint>(), "_prefub", CharacterScreens.CharacterStats());
+        stats.SetActive(false);
+        Switch(ButtonAt(items.transform, "OpenStats"), items, stats);
+        Switch(ButtonAt(stats.transform, "OpenItems"), stats, items);
+        Switch(armory.transform.GetChild(0).GetComponent<Button>(), stats, items);
         // The settings window is loaded while the preferences panel is open.
         Host.Set(Child(preferences.transform, "SettingsPoint").AddComponent<LoadRectPrefubAtPoint>(), "_prefub", SettingsWindow());
         ButtonAt(preferences.transform, "Tutorial").onClick.AddPersistentListener(preferences.AddComponent<TutorialRestarter>(), "RestartTutorila");
@@ -224,6 +234,13 @@ public static class MenuScenes
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent, false);
         return child;
+    }
+
+    // The button hides one point and shows the other.
+    private static void Switch(Button button, GameObject hide, GameObject show)
+    {
+        button.onClick.AddPersistentListener(hide, "SetActive", false);
+        button.onClick.AddPersistentListener(show, "SetActive", true);
     }
 
     private static Button ButtonAt(Transform parent, string name)

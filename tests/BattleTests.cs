@@ -168,11 +168,12 @@ public class BattleTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void RateApp_AWinAtProgress14ShowsTheDialogUntilRated()
+    public void RateApp_AWinAtProgress14ShowsTheDialogUntilRatedEscapeClosesIt()
     {
         WinStory(13);
         Assert.Contains("Rating_Open_Story_14", Events());
-        Host.Click(Find<RateAppDialog>().transform.GetChild(0).gameObject);
+        Host.PressKey(KeyCode.Escape);
+        Host.Frame();
         Assert.Contains("Rating_Close_Story_14", Events());
         Assert.Null(Find<RateAppDialog>());
 
@@ -199,6 +200,8 @@ public class BattleTests : GameTest, System.IDisposable
         Assert.NotNull(Find<JoystickSwipeHint>());
         BatleResultWindow window = Fight();
         Assert.Equal("VictoryPanel(Clone)", window.name);
+        Assert.Null(Find<ButtonClickHint>());
+        Assert.Null(Find<JoystickSwipeHint>());
         Assert.Equal(gold, Data.CurrentGold);
         BackToMenu(window);
     }

@@ -31,49 +31,59 @@ public class ModelTests : GameTest
         return found.gameObject;
     }
 
-    /// <summary>The stat screen opened from the armory at this gold.</summary>
-    private static CharacterParamsCard StatScreen(int gold)
+    /// <summary>The stat screen opened from the armory panel.</summary>
+    private static CharacterParamsCard StatScreen(Transform menu)
     {
-        Host.Click(ArmoryTests.Find(ArmoryTests.OpenArmory(gold, 0), "OpenStats"));
+        Host.Click(ArmoryTests.Find(menu, "OpenStats"));
         Host.Frame();
         return Object.FindObjectOfType<CharacterParamsCard>();
     }
 
     [Fact]
-    public void StatScreenFromTheArmoryTurnsTheCameraChargesConfirmedUpgradesAndCancels()
+    public void StatScreenInTheArmorysPlaceChargesConfirmedUpgradesCancelsAndLeavesThePreviewUnworn()
     {
-        CharacterParamsCard card = StatScreen(500);
-        Transform menu = MainMenuManager.Instance.transform;
-        Host.Run(2);
-        Assert.True(ArmoryTests.Find<Transform>(menu, "ArmoryCamera").position == ArmoryTests.Find<Transform>(menu, "CharacterView").position);
-        Assert.False(Child(card, "Strength/Money").activeSelf || Child(card, "Strength/AtMax").activeSelf);
-        Host.Click(Child(card, "Strength"));
+        Scenes.Hook();
+        Transform menu = ArmoryTests.OpenArmory(1000, 0);
+        List<string> worn = Carried(GameData.ReadSave().MainCharacter);
+        Assert.NotEqual(worn, Carried(Data.MainCharacter));
+        CharacterParamsCard card = StatScreen(menu);
+        Assert.Null(Object.FindObjectOfType<ArmoryManager>());
+        Host.Click(Child(card, "Health"));
         Host.Click(Child(card, "Strength"));
         Host.Click(Child(card, "Total/Confirm"));
-        GameData.Unload();
-        Assert.Equal(200, Data.CurrentGold);
-        Assert.Equal(12, Data.MainCharacter.MaxSterngth);
-
         Host.Click(Child(card, "Health"));
-        Assert.Equal(11, Data.MainCharacter.MaxHealth);
         Host.Click(Child(card, "Total/Cancel"));
-        Assert.Equal(10, Data.MainCharacter.MaxHealth);
-        Assert.Equal("10", Child(card, "Health/Value").GetComponent<Text>().text);
-        Assert.Equal(200, card.Residue);
+        Assert.Equal("11", Child(card, "Health/Value").GetComponent<Text>().text);
+        GameData saved = GameData.ReadSave();
+        Assert.Equal(new[] { 11f, 11f, 800f }, new[] { saved.MainCharacter.MaxHealth, saved.MainCharacter.MaxSterngth, (float)saved.CurrentGold });
+        Assert.Equal(worn, Carried(saved.MainCharacter));
 
-        // The hatchet's Buy, shown at 500 gold, is pressed at 200: the panel only says so.
-        Host.Click(ArmoryTests.Find(menu, "BuyButton"));
-        Assert.Equal("Need more gold!", ArmoryTests.Find<Text>(menu, "Text").text);
-        Host.Click(ArmoryTests.Find(menu, "buttonOk"));
-        Assert.Null(Object.FindObjectOfType<BuyPanel>());
-        Assert.True(ArmoryTests.Find<Transform>(menu, "ArmoryCamera").position == ArmoryTests.Find<Transform>(menu, "CharacterView").position);
+        // Back to the items; leaving the panel from the stats and coming again opens on the items.
+        Host.Click(ArmoryTests.Find(menu, "OpenItems"));
+        Host.Frame();
+        Assert.Equal(XLocalization.Get("hatchet"), ArmoryTests.Find<Text>(menu, "itemName").text);
+        StatScreen(menu);
+        Host.Click(Child(menu, "ArmoryPanel/Back"));
+        Host.Click(ArmoryTests.Find(menu, "Armory"));
+        Host.Frame();
+        Assert.NotNull(Object.FindObjectOfType<ArmoryManager>());
+        Assert.Null(Object.FindObjectOfType<CharacterParamsCard>());
+
+        Host.Click(Child(menu, "ArmoryPanel/Back"));
+        Host.Click(ArmoryTests.Find(menu, "FightPit"));
+        Host.Click(ArmoryTests.Find(menu, "Play"));
+        Host.Frame();
+        Host.Frame();
+        HumanCharacter player = ((BattleGenerator.BattleSPCommandMatch)BattleGenerator.StaticBattleGenerator.CurrentBattleParams).Wariors[0][0];
+        Assert.Equal(worn, Carried(player));
+        Assert.Equal(11, player.MaxSterngth);
         Assert.Empty(Host.Errors);
     }
 
     [Fact]
     public void UpgradeBeyondTheResidueOffersTheShortGoldInTheShopUntilAClickOutside()
     {
-        CharacterParamsCard card = StatScreen(50);
+        CharacterParamsCard card = StatScreen(ArmoryTests.OpenArmory(50, 0));
         Host.Click(Child(card, "Endurance"));
         GameObject panel = Child(Object.FindObjectOfType<CharacterParamsInAppPanel>(), "InAppPanel");
         Assert.True(panel.activeSelf);
@@ -108,8 +118,7 @@ public class ModelTests : GameTest
     {
         Transform menu = ArmoryTests.OpenArmory(0, 0);
         Host.Click(ArmoryTests.Find(menu, "OnTwoHand"));
-        Host.Click(ArmoryTests.Find(menu, "OpenStats"));
-        Host.Frame();
+        Host.Run(0.5f);
         MainCharacteraramsDelta bars = Object.FindObjectOfType<MainCharacteraramsDelta>();
 
         ShowerCharParamDelta strength = bars.GetComponentsInChildren<ShowerCharParamDelta>()[0];
