@@ -48,12 +48,14 @@ public class ModelTests : GameTest
         Assert.NotEqual(worn, Carried(Data.MainCharacter));
         CharacterParamsCard card = StatScreen(menu);
         Assert.Null(Object.FindObjectOfType<ArmoryManager>());
+        Assert.False(Child(card, "Strength/Money").activeSelf || Child(card, "Strength/AtMax").activeSelf);
         Host.Click(Child(card, "Health"));
         Host.Click(Child(card, "Strength"));
         Host.Click(Child(card, "Total/Confirm"));
         Host.Click(Child(card, "Health"));
         Host.Click(Child(card, "Total/Cancel"));
         Assert.Equal("11", Child(card, "Health/Value").GetComponent<Text>().text);
+        Assert.Equal(800, card.Residue);
         GameData saved = GameData.ReadSave();
         Assert.Equal(new[] { 11f, 11f, 800f }, new[] { saved.MainCharacter.MaxHealth, saved.MainCharacter.MaxSterngth, (float)saved.CurrentGold });
         Assert.Equal(worn, Carried(saved.MainCharacter));
