@@ -48,8 +48,8 @@ public class CharacterParamsCard : MonoBehaviour
     {
         Instance = this;
         _totalText.text = string.Empty + _totalGold;
-        // Starts from the saved gold; nothing is pending yet when the card opens.
-        _residue = GameData.GetGameData().CurrentGold;
+        // Starts from the saved gold less the upgrades still pending.
+        _residue = GameData.GetGameData().CurrentGold - _totalGold;
         
        _healthCounterText.gameObject.SetActive(false);
        _strengthCounterText.gameObject.SetActive(false);
@@ -126,13 +126,13 @@ public class CharacterParamsCard : MonoBehaviour
         // One analytics event per level bought; the level in the name is taken from the already
         // raised stat.
         for (float i=_healthCounter;i>0;i--)
-            MediatorUnityAnalytics.SendEvent("Upgrade_HP_" + (GameData.GetGameData().MainCharacter.MaxHealth - i-1),
+            MediatorUnityAnalytics.SendEvent("Upgrade_HP_" + (GameData.GetGameData().MainCharacter.MaxHealth - i+1),
                 AnalyticEventOnBtnUp.dictionryForAnalityc);
         for (float i = _strengthCounter; i > 0; i--)
-            MediatorUnityAnalytics.SendEvent("Upgrade_ST_" + (GameData.GetGameData().MainCharacter.MaxSterngth - i-1),
+            MediatorUnityAnalytics.SendEvent("Upgrade_ST_" + (GameData.GetGameData().MainCharacter.MaxSterngth - i+1),
                 AnalyticEventOnBtnUp.dictionryForAnalityc);
         for (float i = _enduranceCounter; i > 0; i--)
-            MediatorUnityAnalytics.SendEvent("Upgrade_EN_" + (GameData.GetGameData().MainCharacter.MaxEndurence - i-1),
+            MediatorUnityAnalytics.SendEvent("Upgrade_EN_" + (GameData.GetGameData().MainCharacter.MaxEndurence - i+1),
                 AnalyticEventOnBtnUp.dictionryForAnalityc);
         _healthCounter = 0;
         _strengthCounter = 0;

@@ -1,5 +1,6 @@
 using PrilaVo.AdvertisingManager;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,12 +62,11 @@ public class InAppsAdReward : MonoBehaviour {
         // On first launch the stored time is now, so the reward is ready at once.
         if (PlayerPrefs.GetString(_rewardTimerID) == String.Empty)
         {
-            string timeString = DateTime.Now.ToString();
+            string timeString = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             PlayerPrefs.SetString(_rewardTimerID, timeString);
         }
-        // Stored and parsed with the current culture's format; a change of device locale can make
-        // this parse fail.
-        _benchmarkTimer = Convert.ToDateTime(PlayerPrefs.GetString(_rewardTimerID));
+        // Stored and parsed in the invariant format, so a change of device locale still reads it.
+        _benchmarkTimer = Convert.ToDateTime(PlayerPrefs.GetString(_rewardTimerID), CultureInfo.InvariantCulture);
         // A past time is clamped to now, so the cooldown counts as over.
         if (_benchmarkTimer < DateTime.Now)
         {
@@ -159,7 +159,7 @@ public class InAppsAdReward : MonoBehaviour {
         _benchmarkTimer = DateTime.Now;
         // Three-hour cooldown; the notification below uses 10800 seconds, the same time span.
         _benchmarkTimer = _benchmarkTimer.AddHours(3.0f);
-       string timeString = _benchmarkTimer.ToString();
+       string timeString = _benchmarkTimer.ToString(CultureInfo.InvariantCulture);
         PlayerPrefs.SetString(_rewardTimerID, timeString);
         NotifyController.SetNotificationStatic(NotificationType.adsInApp, 10800);
     }

@@ -56,6 +56,7 @@ public class ItemCardBase : MonoBehaviour
         _buyButton.gameObject.SetActive(false);
         _inAppButton.gameObject.SetActive(false);
         _cardStateInfoText.gameObject.SetActive(false);
+        _boughtText.gameObject.SetActive(false);
         _notFoundInfoText.gameObject.SetActive(true);
     }
 

@@ -169,7 +169,7 @@ public class ItemManagerAsset : ScriptableObject
         foreach (RPGGameObject rpgGameObject in gameObjects)
         {
             Items item = GetItem(rpgGameObject);
-            if (item.ItemInnerType == itemType)
+            if (item.ItemInnerType == itemType && item.ItemInnerType == rpgGameObject.ConvertToItemType() && item.SubType == rpgGameObject.Appearance)
                 itemsBatch.Add(item);
         }
 

@@ -37,6 +37,7 @@ public class KeyboardBackButton : MonoBehaviour
 
     void OnDisable()
     {
-        _currentActiveButton = _previousActiveButton;
+        if (_currentActiveButton == this)
+            _currentActiveButton = _previousActiveButton;
     }
 }

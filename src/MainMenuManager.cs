@@ -18,7 +18,6 @@ public class MainMenuManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        GameData.GetGameData().CurrentGold += 10000009;
         GameData.GetGameData().Save();
         CharacterUpdate();
     }

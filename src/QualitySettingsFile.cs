@@ -21,7 +21,7 @@ public class QualityAutoSetter : MonoBehaviour
 	/// </summary>
 	void OnQualityChanged(int index)
 	{
-		index = Mathf.Clamp(index, -1, QualitySettings.names.Length);
+		index = Mathf.Clamp(index, -1, QualitySettings.names.Length - 1);
 		if (index >= 0)
 		{
 			QualitySettings.SetQualityLevel(index);

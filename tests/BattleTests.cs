@@ -136,6 +136,7 @@ public class BattleTests : GameTest, System.IDisposable
     {
         Data.MainCharacter.MaxHealth = 1000;
         Data.MainCharacter.MaxSterngth = 200;
+        Data.CurrentGold = 1000;
         Scenes.Compose(3);
         Host.Frame();
         Press("FightPit", "DeathMatch2");
@@ -249,7 +250,7 @@ public class BattleTests : GameTest, System.IDisposable
         BattleResultHandler dm = new BattleResultHandler(10, 100, 2, 0);
         dm.Execute(new BattleResult(new BattleSPDeathMatch(1, dm, new HumanCharacter[3]), false, 1));
         Assert.Equal(80, Data.CurrentGold);
-        Assert.Equal(new[] { "Story_Start_3", "Story_Win_3", "Story_Start_3", "Story_Win_2", "DM_Start_medium", "DM_Lose_medium" }, Events());
+        Assert.Equal(new[] { "Story_Start_3", "Story_Win_3", "Story_Start_3", "Story_Win_3", "DM_Start_medium", "DM_Lose_medium" }, Events());
     }
 
     [Fact]
@@ -328,6 +329,7 @@ public class BattleTests : GameTest, System.IDisposable
     [Fact]
     public void Pause_BackResumesMenuLeavesStoryAndTheDeathMatchConfirmStaysOrTakesTheBet()
     {
+        Data.CurrentGold = 1000;
         Scenes.Compose(3);
         Host.Frame();
         Press("FightPit", "Play");

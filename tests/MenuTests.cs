@@ -177,6 +177,7 @@ public class MenuTests : GameTest, IDisposable
     {
         MenuScenes.MainMenu();
         Host.Frame();
+        Assert.Equal(0, GameData.ReadSave().CurrentGold);
         MainMenuManager menu = MainMenuManager.Instance;
         Transform body = RPGGOTransformsManager.GetTransform(GameData.GetGameData().MainCharacter);
         Assert.Equal(Child(menu, 0).transform.position, body.position);
@@ -209,6 +210,16 @@ public class MenuTests : GameTest, IDisposable
         Host.Frame();
         Assert.True(Child(menu, 1).activeSelf);
         Assert.False(Child(menu, 4).activeSelf);
+
+        // The panel's Back pressed first leaves Escape on the dialog still open.
+        Host.Click(Child(menu, 1, 3));
+        Host.Frame();
+        Host.Click(Child(menu, 4, 1, 0, 6));
+        Host.Frame();
+        Host.Click(Child(menu, 4, 0));
+        Host.PressKey(KeyCode.Escape);
+        Host.Frame();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<RateAppDialog>());
     }
 
     private static string[] Analytics()

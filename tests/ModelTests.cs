@@ -59,6 +59,12 @@ public class ModelTests : GameTest
         GameData saved = GameData.ReadSave();
         Assert.Equal(new[] { 11f, 11f, 800f }, new[] { saved.MainCharacter.MaxHealth, saved.MainCharacter.MaxSterngth, (float)saved.CurrentGold });
         Assert.Equal(worn, Carried(saved.MainCharacter));
+        // Hidden and shown again, the card still counts the upgrade pending.
+        Host.Click(Child(card, "Health"));
+        int residue = card.Residue;
+        card.gameObject.SetActive(false);
+        card.gameObject.SetActive(true);
+        Assert.Equal(residue, card.Residue);
 
         // Back to the items; leaving the panel from the stats and coming again opens on the items.
         Host.Click(ArmoryTests.Find(menu, "OpenItems"));

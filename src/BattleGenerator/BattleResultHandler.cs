@@ -125,7 +125,7 @@ namespace BattleGenerator
 					TournamentAdapterStatic.IncreaseGameProgress(_gameProgress);
 
 					if (_notExecuted)
-						MediatorUnityAnalytics.SendEvent("Story_Win_" + GameData.GetGameData().CurrentProgress, 
+						MediatorUnityAnalytics.SendEvent("Story_Win_" + _gameProgress, 
 							AnalyticEventOnBtnUp.dictionryForAnalityc);
 				}
 
