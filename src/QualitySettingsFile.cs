@@ -16,8 +16,8 @@ public class QualityAutoSetter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Negative means automatic, which is the stored default of -1. Any other value is applied
-	/// directly.
+	/// Negative means automatic, which is the stored default of -1. Any other value is applied,
+	/// capped at the last level.
 	/// </summary>
 	void OnQualityChanged(int index)
 	{

@@ -29,8 +29,8 @@ namespace BattleGenerator
 			_gameProgress = gameProgress;
 			_difficulty = difficulty;
 
-			// The start event uses CurrentProgress + 1, the stage being played. The win event is
-			// sent after the progress increase, so both name the same stage.
+			// The start event uses CurrentProgress + 1, the stage being played. The win event names
+			// _gameProgress, so both name the same stage, a restarted battle too.
 			if (_gameProgress > 0)
 				MediatorUnityAnalytics.SendEvent("Story_Start_" + (GameData.GetGameData().CurrentProgress + 1), 
 					AnalyticEventOnBtnUp.dictionryForAnalityc);
